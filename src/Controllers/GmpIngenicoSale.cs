@@ -1,0 +1,6 @@
+namespace AllaNia.Controllers
+{
+    public class GmpIngenicoSale
+    {
+    }
+}
