@@ -548,6 +548,7 @@ namespace AllaNia
                 case FunctionFlags.GMP_EXT_DEVICE_FUNC_BIT_Z_RAPOR_GONDER:
                 case FunctionFlags.GMP_EXT_DEVICE_FUNC_EKU_RAPOR_SON_KOPYA:
                 case FunctionFlags.GMP_EXT_DEVICE_FUNC_EKU_RAPOR_IKI_TARIH_ARASI:
+                case FunctionFlags.GMP_EXT_DEVICE_FUNC_BIT_CEKMECE_AC:
                     if (m_ZNo_Start != "") functionParameters.start.ZNo = Convert.ToUInt32(m_ZNo_Start);
                     if (m_ZNo_Finish != "") functionParameters.finish.ZNo = Convert.ToUInt32(m_ZNo_Finish);
                     if (m_FNo_Start != "") functionParameters.start.FNo = Convert.ToUInt32(m_FNo_Start);
@@ -1650,7 +1651,7 @@ namespace AllaNia
             HandleErrorCode(retcode);
         }
 
-        private void CariHesapTahsilati(IDDAL.GenelEnumlar.CariTahsilatTipi tahsilatTipi, decimal tutar, bool nakitOrKredi, string adSoyadUnvan, DateTime belgeTarihi, string TCNo, string VKNo, string BelgeNo)
+        private void CariHesapTahsilati(Enums.GenelEnumlar2.CariTahsilatTipi tahsilatTipi, decimal tutar, bool nakitOrKredi, string adSoyadUnvan, DateTime belgeTarihi, string TCNo, string VKNo, string BelgeNo)
         {
             try
             {
@@ -1658,7 +1659,7 @@ namespace AllaNia
                 uint? paymentResult;
                 ST_TICKET ticket = new ST_TICKET();
                 uint amount = Convert.ToUInt32(tutar);
-                if (tahsilatTipi == IDDAL.GenelEnumlar.CariTahsilatTipi.KasaAvans)
+                if (tahsilatTipi == Enums.GenelEnumlar2.CariTahsilatTipi.KasaAvans)
                 {
                     retcode = StartTicket(TTicketType.TKasaAvans);
                     if (retcode != 0)
@@ -1669,7 +1670,7 @@ namespace AllaNia
                     }
                     retcode = Json_GMPSmartDLL.FP3_KasaAvans(CurrentInterface, GetTransactionHandle(CurrentInterface), Convert.ToInt32(tutar), ref ticket, SystemTimeOut);
                 }
-                if (tahsilatTipi == IDDAL.GenelEnumlar.CariTahsilatTipi.Avans)
+                if (tahsilatTipi == Enums.GenelEnumlar2.CariTahsilatTipi.MusteriAvans)
                 {
                     retcode = StartTicket(TTicketType.TAvans);
                     if (retcode != 0)
@@ -1680,7 +1681,7 @@ namespace AllaNia
                     }
                     retcode = Json_GMPSmartDLL.Json_FP3_CustomerAvans(CurrentInterface, GetTransactionHandle(CurrentInterface), Convert.ToInt32(tutar), ref ticket, adSoyadUnvan, TCNo, VKNo, SystemTimeOut);
                 }
-                if (tahsilatTipi == IDDAL.GenelEnumlar.CariTahsilatTipi.KasaOdeme)
+                if (tahsilatTipi == Enums.GenelEnumlar2.CariTahsilatTipi.KasaOdeme)
                 {
                     retcode = StartTicket(TTicketType.TPayment);
                     if (retcode != 0)

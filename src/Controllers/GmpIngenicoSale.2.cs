@@ -19,7 +19,7 @@ using System.Data;
 
 namespace AllaNia.Controllers
 {
-    public class GmpIngenicoSale
+    public partial class GmpIngenicoSale
     {
         /// <summary>
         /// Items that Satis() replays onto the invoice when a receipt overflows its limit; Satis()
@@ -142,7 +142,7 @@ namespace AllaNia.Controllers
                     // Zeroing first means a failed FP3_Start yields 48 '0' characters rather than
                     // bytes from an earlier receipt.
                     System.Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
-                    uint nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, out hTrx, isBackground, m_uniqueId, m_uniqueId.Length, TsmSign, TsmSign == null ? 0 : (ushort)TsmSign.Length, null, 0, 10000);
+                    uint nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, m_uniqueId, m_uniqueId.Length, TsmSign, TsmSign == null ? 0 : (ushort)TsmSign.Length, null, 0, 10000);
                     if (nErrorCode == 0)
                     {
                         ulong trx_handle = GetTransactionHandle(CurrentInterface);
@@ -281,7 +281,7 @@ namespace AllaNia.Controllers
                     {
                         ulong trx_handle = 0;
                         nErrorCode = GMPSmartDLL.FP3_Start(
-                            CurrentInterface, out trx_handle, isBackground,
+                            CurrentInterface, ref trx_handle, isBackground,
                             GetUniqueIdByInterface(CurrentInterface), (UInt16)24,
                             null, 0,
                             null, 0, 10000);
@@ -534,7 +534,7 @@ namespace AllaNia.Controllers
             {
                 if (System.Windows.Forms.MessageBox.Show("ÖKC Fisi Yenilenmis. Yüklemek ister misiniz?", "UYARI", System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                 {
-                    uint error = GMPSmartDLL.FP3_Start(CurrentInterface, out hTrx, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length, null, 0, 10000);
+                    uint error = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length, null, 0, 10000);
                     AddTrxHandlesM(CurrentInterface, hTrx, isBackground);
                     if (error == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                         error = ReloadTransaction();
@@ -664,7 +664,7 @@ namespace AllaNia.Controllers
                     byte[] m_Extra =
                     new byte[]{0x54, 0x54, 0x54, 0x54, 0x54, 0x54, 0x54};
                     nErrorCode = GMPSmartDLL.FP3_Start(
-                                                          CurrentInterface, out hTrx, isBackground,
+                                                          CurrentInterface, ref hTrx, isBackground,
                         GetUniqueIdByInterface(CurrentInterface), 24,
                         TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
                        m_Extra, (ushort)7, 10000);
@@ -929,7 +929,7 @@ namespace AllaNia.Controllers
                         Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                    
                     nErrorCode = GMPSmartDLL.FP3_Start(
-                                                                 CurrentInterface, out hTrx, isBackground,
+                                                                 CurrentInterface, ref hTrx, isBackground,
                        m_uniqueId, m_uniqueId.Length,
                        TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
                        null, 0, 10000);
@@ -982,7 +982,7 @@ namespace AllaNia.Controllers
 
             if (errorCode == (uint)GMPResponseCodes.GMP_UNIQUEID_ALREADY_IN_LIST)
             {
-                uint error = GMPSmartDLL.FP3_Start(CurrentInterface, out trx_handle, isBackground, m_uniqueId, m_uniqueId.Length,
+                uint error = GMPSmartDLL.FP3_Start(CurrentInterface, ref trx_handle, isBackground, m_uniqueId, m_uniqueId.Length,
                     TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length, null, 0, 10000);
 
                 if (error == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
@@ -1165,8 +1165,8 @@ namespace AllaNia.Controllers
                 ST_PAYMENT_APPLICATION_INFO[] stPaymentApplicationInfo = new ST_PAYMENT_APPLICATION_INFO[24];
 
                 uint getApplicationInfoResult = Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(
-                    CurrentInterface, out bAppCount,
-                    out bBkmCount, out stPaymentApplicationInfo,
+                    CurrentInterface, ref bAppCount,
+                    ref bBkmCount, ref stPaymentApplicationInfo,
                     24);
                 // A read error is reported before returning null; a zero BKM count returns null
                 // silently.
@@ -1341,7 +1341,7 @@ namespace AllaNia.Controllers
                 uint nErrorCode;
                 ST_ECHO echo = new ST_ECHO();
                 // The echo result is overwritten by the pairing call and never checked.
-                nErrorCode = Json_GMPSmartDLL.FP3_Echo(CurrentInterface, out echo, 10000);
+                nErrorCode = Json_GMPSmartDLL.FP3_Echo(CurrentInterface, ref echo, 10000);
                 ST_GMP_PAIR stGmpPair = new ST_GMP_PAIR();
 
                 stGmpPair.szExternalDeviceBrand = In_DeviceBrand;
@@ -1355,7 +1355,7 @@ namespace AllaNia.Controllers
                 m_uniqueId = new byte[24];
                 ST_GMP_PAIR_RESP stGmpPairResp = new ST_GMP_PAIR_RESP();
 
-                nErrorCode = Json_GMPSmartDLL.FP3_StartPairingInit(CurrentInterface, ref stGmpPair, out stGmpPairResp, 10000);
+                nErrorCode = Json_GMPSmartDLL.FP3_StartPairingInit(CurrentInterface, ref stGmpPair, ref stGmpPairResp, 10000);
 
                 // A failed pairing is reported and ends the method with false before any TLV
                 // access.
@@ -1426,9 +1426,9 @@ namespace AllaNia.Controllers
                 for (int i = 0; i < unqId.Length; i++)
                     unqId[i] = 0xFF;
 
-                ulong trx;
+                ulong trx = 0;
                 //Start trx
-                nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, out trx, isBackground, unqId, (ushort)unqId.Length, null, 0, null, 0, 10000);
+                nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref trx, isBackground, unqId, (ushort)unqId.Length, null, 0, null, 0, 10000);
                 if (nErrorCode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                 {
                     System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show("Sistemde tamamlanmamış işlem var İptal Etmek İstermisiniz \n İptal Etmek için \"İptal\" seçiniz!", "Uyarı", System.Windows.Forms.MessageBoxButtons.OKCancel);
@@ -1706,7 +1706,7 @@ namespace AllaNia.Controllers
                 {
                     ulong trx_handle = 0;
                     nErrorCode = GMPSmartDLL.FP3_Start(
-                        CurrentInterface, out trx_handle, isBackground,
+                        CurrentInterface, ref trx_handle, isBackground,
                         m_uniqueId, m_uniqueId.Length,
                         TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
                         null, 0, 10000);
@@ -1829,7 +1829,7 @@ namespace AllaNia.Controllers
                         if ((FunctionFlags)Islem == FunctionFlags.GMP_EXT_DEVICE_FUNC_BIT_Z_RAPOR_GONDER)
                         {
                             ST_Z_REPORT stZreport = new ST_Z_REPORT();
-                            nErrorCode = Json_GMPSmartDLL.FP3_FunctionReadZReport(CurrentInterface, ref stFunctionParameters, out stZreport, 120000);
+                            nErrorCode = Json_GMPSmartDLL.FP3_FunctionReadZReport(CurrentInterface, ref stFunctionParameters, ref stZreport, 120000);
                         }
                         else
                         {
@@ -1852,8 +1852,8 @@ namespace AllaNia.Controllers
 
                     // A read error is reported and ends the method; with no payment application a
                     // box is shown and the method returns.
-                    nErrorCode=Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, out bBkmCount, out bAppCount,
-                        out stPaymentApplicationInfo, 24);
+                    nErrorCode=Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, ref bBkmCount, ref bAppCount,
+                        ref stPaymentApplicationInfo, 24);
 
                      if (nErrorCode != 0)
                  {

@@ -1,6 +1,6 @@
 namespace AllaNia.Controllers
 {
-    public class GmpIngenicoSale
+    public partial class GmpIngenicoSale
     {
     }
 }
