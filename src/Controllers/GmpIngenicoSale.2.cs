@@ -2129,8 +2129,8 @@ namespace AllaNia.Controllers
         }
 
         /// <summary>
-        /// Cash is paid by calling GetPayment straight away rather than queueing a command, so this
-        /// payment reaches the device before the queued batch is sent.
+        /// Queues the payment in its place in the batch, after the items: cash, or else a credit card
+        /// payment through the first payment application the device lists.
         /// </summary>
         private void OdemeSekliYazdir(uint NakitToplam = 0, uint KrediToplam = 0)
         {
@@ -2152,12 +2152,41 @@ namespace AllaNia.Controllers
                 stPaymentRequest[0].subtypeOfPayment = 0;
                 stPaymentRequest[0].payAmount = tutar;
                 stPaymentRequest[0].payAmountCurrencyCode = sCurrency;
-                GetPayment(stPaymentRequest, 1);
+                GetPaymentBatch(stPaymentRequest, 1);
             }
             else if (KrediToplam != 0)
             {
-                
+                byte bAppCount = 0;
+                byte bBkmCount = 0;
+                ST_PAYMENT_APPLICATION_INFO[] stPaymentApplicationInfo = new ST_PAYMENT_APPLICATION_INFO[24];
+                uint nErrorCode = Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, ref bAppCount, ref bBkmCount, ref stPaymentApplicationInfo, 24);
+                if (nErrorCode != 0)
+                    HandleErrorCode(nErrorCode);
+                else if (bBkmCount != 0)
+                {
+                    ST_PAYMENT_REQUEST[] stPaymentRequest = new ST_PAYMENT_REQUEST[1];
+                    stPaymentRequest[0] = new ST_PAYMENT_REQUEST();
+                    stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CREDIT_CARD;
+                    stPaymentRequest[0].subtypeOfPayment = 0;
+                    stPaymentRequest[0].payAmount = KrediToplam;
+                    stPaymentRequest[0].payAmountCurrencyCode = 949;
+                    stPaymentRequest[0].bankBkmId = stPaymentApplicationInfo[0].u16BKMId;
+                    stPaymentRequest[0].numberOfinstallments = 0;
+                    stPaymentRequest[0].rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
+                    stPaymentRequest[0].rawDataLen = (UInt16)stPaymentRequest[0].rawData.Length;
+                    GetPaymentBatch(stPaymentRequest, 1);
+                }
             }
+        }
+
+        /// <summary>
+        /// Queues the first payment request as a prepared payment command.
+        /// </summary>
+        private void GetPaymentBatch(ST_PAYMENT_REQUEST[] stPaymentRequest, int numberOfPayments)
+        {
+            byte[] buffer = new byte[1024];
+            int bufferLen = Json_GMPSmartDLL.prepare_Payment(buffer, buffer.Length, ref stPaymentRequest[0]);
+            AddIntoCommandBatch("prepare_Payment", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
         }
 
         /// <summary>

@@ -8,29 +8,30 @@ using AllaNia.Enums;
 
 namespace IDDAL.RemoteIngenico
 {
+    /// <summary>One job for this program; s_Islem names it. Texts start empty, as the jobs expect.</summary>
     [Serializable]
     public class kAction
     {
-        public string s_Islem;
-        public string DosyaYolu;
+        public string s_Islem = "";
+        public string DosyaYolu = "";
         public GenelEnumlar2.CariTahsilatTipi cariTahsilatTipi;
         public decimal CariTahsilatToplami;
         public bool NakitOrKredi;
-        public string MusteriAdSoyadUnvan;
+        public string MusteriAdSoyadUnvan = "";
         public DateTime BelgeTarihi;
-        public string tckNo;
-        public string vknNo;
-        public string BelgeNo;
+        public string tckNo = "";
+        public string vknNo = "";
+        public string BelgeNo = "";
         public decimal ParcaliToplamIndirim;
         public DataTable dataTable;
-        public string uniqid;
+        public string uniqid = "";
         public uint NakitToplam;
         public uint KrediToplam;
         public uint YemekCekiToplam;
-        public string YemekCekiIsim;
+        public string YemekCekiIsim = "";
         public uint VeresiyeToplam;
-        public string Tip;
-        public string FaturaNo;
+        public string Tip = "";
+        public string FaturaNo = "";
         public bool tahsilat;
         public bool veresiye;
         public DataTable IngenicoParcaliOdeme;
