@@ -49,6 +49,7 @@ namespace Entegrasyon.Tests
             thread.Start();
             Assert.True(SpinWait.SpinUntil(() => form != null && form.IsHandleCreated && ParserClass.MainControls == form, 20000));
             Form = form;
+            Assert.True(SpinWait.SpinUntil(() => Ui(() => Control<TextBox>("m_CurrentHandleDisplay").Text != ""), 20000));
         }
 
         public void Dispose()
@@ -96,9 +97,10 @@ namespace Entegrasyon.Tests
             });
         }
 
+        /// <summary>Answers the message box whose text holds the given words.</summary>
         public static Task<bool> AnswerMessage(string text, DialogResult result)
         {
-            return Answer(f => f.GetType().Name == "MessageBoxForm" && f.Controls.Cast<Control>().Any(c => c.Text.Contains(text)) || f.Text.Contains(text) && f.GetType().Name == "MessageBoxForm", f => f.DialogResult = result);
+            return Answer(f => f.GetType().Name == "MessageBoxForm" && ((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).Contains(text), f => f.DialogResult = result);
         }
 
         private static Form[] OpenForms()
