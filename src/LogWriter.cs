@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
 
 namespace AllaNia
 {
@@ -11,7 +10,7 @@ namespace AllaNia
 
         private readonly object kilit = new object();
 
-        public string DosyaYolu { get; } = Path.Combine(Application.StartupPath, "Entegrasyon.log");
+        public string DosyaYolu { get; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Entegrasyon.log");
 
         public void LogInfo(string text)
         {

@@ -41,6 +41,9 @@ namespace Entegrasyon.Tests
             FrmIngenico form = null;
             Thread thread = new Thread(() =>
             {
+                // Mono's text boxes now and then throw inside their own layout when a window is
+                // shown; with no handler Mono ends the whole program when it runs without a user.
+                Application.ThreadException += (sender, e) => Console.WriteLine("Mono WinForms: " + e.Exception);
                 form = new FrmIngenico();
                 Application.Run(form);
             });

@@ -52,6 +52,17 @@ namespace Entegrasyon.Tests
         }
 
         [Fact]
+        public void Load_IntoAMissingFolderLogsTheError()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+            fixture.Send(new kAction { s_Islem = "Load", DosyaYolu = folder });
+
+            Assert.Contains(File.ReadAllLines(AllaNia.LogWriter.Instance.DosyaYolu), l => l.Contains("GetAllBank") && l.Contains(folder));
+            fixture.Call("notifyIcon1_DoubleClick", null, EventArgs.Empty);
+        }
+
+        [Fact]
         public void Load_WithoutSicilNoDoesNotPair()
         {
             TextBox sicilNo = fixture.Control<TextBox>("txtSicilNo");
