@@ -60,14 +60,17 @@ namespace Entegrasyon.Tests
             if (!Form.IsDisposed) Ui(() => Form.Close());
         }
 
+        /// <summary>Runs on the UI thread; a minute without an answer fails the test rather than hanging it.</summary>
         public T Ui<T>(Func<T> function)
         {
-            return (T)Form.Invoke(function);
+            IAsyncResult result = Form.BeginInvoke(function);
+            if (!result.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("The UI thread did not answer.");
+            return (T)Form.EndInvoke(result);
         }
 
         public void Ui(Action action)
         {
-            Form.Invoke(action);
+            Ui(() => { action(); return 0; });
         }
 
         public T Control<T>(string name)
@@ -84,7 +87,9 @@ namespace Entegrasyon.Tests
         public kResponse Send(kAction action)
         {
             cTransfer transfer = (cTransfer)Activator.GetObject(typeof(cTransfer), "tcp://localhost:5010/TestService");
-            return transfer.SlaveCall(action);
+            Task<kResponse> call = Task.Run(() => transfer.SlaveCall(action));
+            if (!call.Wait(60000)) throw new TimeoutException("The program did not answer.");
+            return call.Result;
         }
 
         /// <summary>Waits for a dialog that matches and answers it on its own thread; the task's
