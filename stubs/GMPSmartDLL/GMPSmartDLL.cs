@@ -247,20 +247,12 @@ namespace AllaNia.Models
 
         public static uint FP3_GetTaxRates(uint interfaceHandle, ref int totalNumberOfTaxRates, ref int numberOfTaxRates, ref ST_TAX_RATE[] taxRates, int maxCount)
         {
-            if (interfaceHandle != FiscalDevice.InterfaceHandle) return FiscalDevice.ERR_INVALID_INTERFACE;
-            totalNumberOfTaxRates = FiscalDevice.TaxRates.Length;
-            numberOfTaxRates = Math.Min(totalNumberOfTaxRates, Math.Min(maxCount, taxRates.Length));
-            Array.Copy(FiscalDevice.TaxRates, taxRates, numberOfTaxRates);
-            return 0;
+            return Table(interfaceHandle, FiscalDevice.TaxRates, taxRates, maxCount, ref totalNumberOfTaxRates, ref numberOfTaxRates);
         }
 
         public static uint FP3_GetDepartments(uint interfaceHandle, ref int totalNumberOfDepartments, ref int numberOfDepartments, ref ST_DEPARTMENT[] departments, int maxCount)
         {
-            if (interfaceHandle != FiscalDevice.InterfaceHandle) return FiscalDevice.ERR_INVALID_INTERFACE;
-            totalNumberOfDepartments = FiscalDevice.Departments.Length;
-            numberOfDepartments = Math.Min(totalNumberOfDepartments, Math.Min(maxCount, departments.Length));
-            Array.Copy(FiscalDevice.Departments, departments, numberOfDepartments);
-            return 0;
+            return Table(interfaceHandle, FiscalDevice.Departments, departments, maxCount, ref totalNumberOfDepartments, ref numberOfDepartments);
         }
 
         public static uint FP3_GetPaymentApplicationInfo(uint interfaceHandle, ref byte totalNumberOfRecords, ref byte numberOfRecordsReceived, ref ST_PAYMENT_APPLICATION_INFO[] applications, int maxCount)
@@ -275,11 +267,21 @@ namespace AllaNia.Models
 
         private static uint Applications(uint interfaceHandle, ST_PAYMENT_APPLICATION_INFO[] source, ref byte total, ref byte received, ref ST_PAYMENT_APPLICATION_INFO[] applications, int maxCount)
         {
-            if (interfaceHandle != FiscalDevice.InterfaceHandle) return FiscalDevice.ERR_INVALID_INTERFACE;
             if (applications == null) applications = new ST_PAYMENT_APPLICATION_INFO[maxCount];
-            total = (byte)source.Length;
-            received = (byte)Math.Min(source.Length, Math.Min(maxCount, applications.Length));
-            Array.Copy(source, applications, received);
+            int totalCount = total, receivedCount = received;
+            uint retcode = Table(interfaceHandle, source, applications, maxCount, ref totalCount, ref receivedCount);
+            total = (byte)totalCount;
+            received = (byte)receivedCount;
+            return retcode;
+        }
+
+        /// <summary>Copies one of the device's tables into the caller's array, as far as both allow.</summary>
+        private static uint Table<T>(uint interfaceHandle, T[] source, T[] target, int maxCount, ref int total, ref int count)
+        {
+            if (interfaceHandle != FiscalDevice.InterfaceHandle) return FiscalDevice.ERR_INVALID_INTERFACE;
+            total = source.Length;
+            count = Math.Min(source.Length, Math.Min(maxCount, target.Length));
+            Array.Copy(source, target, count);
             return 0;
         }
 
