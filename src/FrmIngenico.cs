@@ -647,6 +647,7 @@ namespace AllaNia
         private void FrmIngenico_FormClosing(object sender, FormClosingEventArgs e)
         {
             StopListen();
+            notifyIcon1.Visible = false;
         }
 
         private void notifyIcon1_DoubleClick(object sender, EventArgs e)
