@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Runtime.Remoting.Channels;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using AllaNia.Enums;
 using AllaNia.Models;
 using IDDAL.RemoteIngenico;
@@ -268,6 +272,59 @@ namespace Entegrasyon.Tests
             Assert.Equal("12000", fixture.Ui(() => fixture.Control<TextBox>("txtTimeout").Text));
             Assert.Equal("JI20123456", fixture.Ui(() => fixture.Control<TextBox>("txtSicilNo").Text));
             Assert.Equal(0u, fixture.Send(Action("UNIQ")).s_Result);
+        }
+
+        [Fact]
+        public void CloseEntegration_AfterTheTray_EndsTheProgramsOwnProcess()
+        {
+            string data = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Dictionary<string, string> values = new Dictionary<string, string> { ["Model"] = "IWE280", ["SicilNo"] = "JI20123456", ["Timeout"] = "10000" };
+            Process program = null;
+            fixture.Ui(() => fixture.Form.StopListen());
+            try
+            {
+                // The first start and close leaves the settings file in the program's own data folder.
+                program = Start(data);
+                fixture.Send(Action("CloseEntegration"));
+                Assert.True(program.WaitForExit(10000));
+                string config = Directory.GetFiles(data, "user.config", SearchOption.AllDirectories).Single();
+                XDocument settings = XDocument.Load(config);
+                foreach (XElement setting in settings.Descendants("setting")) setting.Element("value").Value = values[(string)setting.Attribute("name")];
+                settings.Save(config);
+
+                program = Start(data);
+                Assert.Equal(0u, fixture.Send(new kAction { s_Islem = "Load", DosyaYolu = data }).s_Result);
+                fixture.Send(Action("CloseEntegration"));
+                Assert.True(program.WaitForExit(10000), "The program did not end after the tray.");
+                Assert.Equal(0, program.ExitCode);
+            }
+            finally
+            {
+                if (program != null && !program.HasExited) program.Kill();
+                // The sends above left a client channel in this process; the form's own takes its name again.
+                foreach (IChannel channel in ChannelServices.RegisteredChannels) ChannelServices.UnregisterChannel(channel);
+                fixture.Ui(() => fixture.Form.StartListen());
+            }
+        }
+
+        private static Process Start(string data)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Entegrasyon.exe")) { UseShellExecute = false };
+            start.EnvironmentVariables["XDG_DATA_HOME"] = data;
+            Process program = Process.Start(start);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() =>
+            {
+                try
+                {
+                    new TcpClient("localhost", 5010).Close();
+                    return true;
+                }
+                catch (SocketException)
+                {
+                    return false;
+                }
+            }, 20000));
+            return program;
         }
     }
 }
