@@ -1492,6 +1492,7 @@ namespace AllaNia
                     item.name = row["StokIsim"].ToString();
                     item.barcode = row["Barkod"].ToString();
                     items.Add(item);
+                    paymentAmount += item.amount;
                 }
                 foreach (ST_ITEM item in items)
                 {
@@ -1507,6 +1508,7 @@ namespace AllaNia
                     ushort itemIndex = 65535;
                     int discountAmount = Convert.ToInt32(ParcaliToplamIndirim);
                     error = Json_GMPSmartDLL.FP3_Minus(CurrentInterface, GetTransactionHandle(CurrentInterface), discountAmount, "Indirim", ref ticket, itemIndex, SystemTimeOut);
+                    paymentAmount -= (uint)discountAmount;
                 }
                 switch (paymentType)
                 {

@@ -1541,6 +1541,7 @@ namespace AllaNia.Controllers
                 stokIsim = item["StokIsim"].ToString();
                 barkod = item["Barkod"].ToString();
                 tutar = Convert.ToUInt32(item["Tutar"]);
+                amount += tutar;
                 kisim = Convert.ToInt32(item["Kisim"]);
                 miktar = Convert.ToUInt32(item["Miktar"]);
                 ST_ITEM stItem = new ST_ITEM();

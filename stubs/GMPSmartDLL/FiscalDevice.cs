@@ -306,13 +306,13 @@ namespace AllaNia.Models
             return 0;
         }
 
-        /// <summary>An amount of 0 pays what is left. Card and VAS payments go through the
-        /// application named by bankBkmId; a meal voucher without one is a paper voucher.</summary>
+        /// <summary>Card and VAS payments go through the application named by bankBkmId; a meal
+        /// voucher without one is a paper voucher.</summary>
         public static uint Payment(Transaction t, ST_PAYMENT_REQUEST request)
         {
             if (t.Closed) return ERR_RECEIPT_CLOSED;
             uint left = t.Due > t.Paid ? t.Due - t.Paid : 0;
-            uint amount = request.payAmount == 0 ? left : request.payAmount;
+            uint amount = request.payAmount;
             ST_PAYMENT payment = new ST_PAYMENT { typeOfPayment = request.typeOfPayment, payAmount = amount, orgAmount = amount };
             bool card = request.typeOfPayment == 3 || request.typeOfPayment == 4 || request.typeOfPayment == 16;
             if (card || (request.typeOfPayment == 8 && request.bankBkmId != 0))

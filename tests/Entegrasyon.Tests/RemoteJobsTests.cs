@@ -187,13 +187,13 @@ namespace Entegrasyon.Tests
         {
             string uniqid = fixture.Send(Action("UNIQ")).uniqid;
 
-            kResponse response = fixture.Send(new kAction { s_Islem = "DigerOdeme", dataTable = Items(), uniqid = uniqid });
+            kResponse response = fixture.Send(new kAction { s_Islem = "DigerOdeme", dataTable = Items(), ParcaliToplamIndirim = 50, uniqid = uniqid });
 
             Assert.Equal(0u, response.s_Result);
             FiscalDevice.Transaction receipt = FiscalDevice.Receipts.Last();
             Assert.Equal(uniqid, FormFixture.Hex(receipt.UniqueId));
             Assert.True(receipt.Finished);
-            Assert.Equal(new[] { "19:2500" }, receipt.Payments.Select(p => p.typeOfPayment + ":" + p.payAmount));
+            Assert.Equal(new[] { "19:2450" }, receipt.Payments.Select(p => p.typeOfPayment + ":" + p.payAmount));
         }
 
         [Fact]
