@@ -623,7 +623,7 @@ namespace AllaNia
                         paymentRequest.bankBkmId = 0;
                     else
                         paymentRequest.bankBkmId = frmBankaIptal.pstPaymentApplicationInfoSelected.u16BKMId;
-                    paymentRequest.payAmount = 1;
+                    paymentRequest.payAmount = amount;
                     paymentRequest.terminalId = Encoding.Default.GetBytes(terminalNo);
                     paymentRequest.batchNo = Convert.ToUInt32(batchNo);
                     paymentRequest.stanNo = Convert.ToUInt32(stanNo);

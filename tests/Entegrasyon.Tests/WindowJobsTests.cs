@@ -204,6 +204,7 @@ namespace Entegrasyon.Tests
             }));
 
             Assert.Equal(new[] { "==== BANKA İADE ====  BANKA B", "BATCH NO: 12  STAN NO: 345  TERMİNAL NO: T0001" }, FiscalDevice.Paper.Skip(printed).Take(2));
+            Assert.Equal("İADE TUTARI 25.00", string.Join(" ", FiscalDevice.Paper[printed + 2].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
         }
 
         [Fact]
