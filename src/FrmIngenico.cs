@@ -443,8 +443,8 @@ namespace AllaNia
                     pair.szExternalDeviceSerialNumber = txtSicilNo.Text.Length > 8 ? txtSicilNo.Text.Substring(txtSicilNo.Text.Length - 8, 8) : "12344567";
                     pair.szEcrSerialNumber = txtSicilNo.Text;
                     pair.szProcOrderNumber = "000001";
-                    pair.szProcDate = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString().Substring(2, 2);
-                    pair.szProcTime = DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Millisecond.ToString();
+                    pair.szProcDate = DateTime.Now.Day.ToString().PadLeft(2, '0') + DateTime.Now.Month.ToString().PadLeft(2, '0') + DateTime.Now.Year.ToString().Substring(2, 2);
+                    pair.szProcTime = DateTime.Now.Hour.ToString().PadLeft(2, '0') + DateTime.Now.Minute.ToString().PadLeft(2, '0') + DateTime.Now.Second.ToString().PadLeft(2, '0');
                     retcode = Json_GMPSmartDLL.FP3_StartPairingInit(CurrentInterface, ref pair, ref pairingResp, 10000);
                     if (retcode != 0)
                     {
