@@ -1341,8 +1341,9 @@ namespace AllaNia
                     error = KrediKartı(KrediToplam);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                error = (uint)ex.HResult;
             }
             this.uniqid = m_uniqueId.ToString();
             errorResponseReturning = error;
@@ -1455,8 +1456,9 @@ namespace AllaNia
                     return paymentResult;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                return (uint)ex.HResult;
             }
             return null;
         }
@@ -1859,8 +1861,9 @@ namespace AllaNia
                     this.uniqid = m_uniqueId.ToString();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                error = (uint)ex.HResult;
             }
         }
 

@@ -1152,8 +1152,8 @@ namespace AllaNia.Controllers
 
         /// <summary>
         /// Pays by credit card through the first payment application the device lists. Returns null
-        /// when the list cannot be read, no BKM application exists or an exception occurs,
-        /// otherwise the GetPayment code.
+        /// when the list cannot be read or no BKM application exists, an exception's own code when
+        /// one occurs, otherwise the GetPayment code.
         /// </summary>
         public uint? KrediKartı(uint amount)
         {
@@ -1216,7 +1216,7 @@ namespace AllaNia.Controllers
             }
             catch (Exception er)
             {
-
+                return (uint)er.HResult;
             }
 
             return null;

@@ -113,6 +113,15 @@ namespace Entegrasyon.Tests
         }
 
         [Fact]
+        public void ParcaliOdeme_WithARowWithoutAnAmountAnswersTheError()
+        {
+            kResponse response = fixture.Send(new kAction { s_Islem = "ParcaliOdeme", dataTable = FormFixture.Items(new object[] { "EKMEK", DBNull.Value, 1, 20 }), NakitToplam = 1500 });
+
+            Assert.NotNull(response.s_Result);
+            Assert.NotEqual(0u, response.s_Result);
+        }
+
+        [Fact]
         public void ParcaliOdemeBatch_PaysRowByRowThroughTheBatch()
         {
             fixture.Send(new kAction { s_Islem = "Load", DosyaYolu = Path.GetTempPath() });
