@@ -50,7 +50,8 @@ namespace AllaNia.Controllers
         private byte[] TsmSign = null;
         /// <summary>
         /// Static and shared by all instances; every call site reads it through
-        /// GetTransactionHandle, and YazarkasayaVeriGonder overwrites it with the handle
+        /// GetTransactionHandle. A start stores its handle here through AddTrxHandlesM, closing
+        /// the receipt sets it back to 0, and YazarkasayaVeriGonder overwrites it with the handle
         /// FP3_MultipleCommand returns.
         /// </summary>
         public static ulong ActiveTransactionHandle = 0;
@@ -145,9 +146,9 @@ namespace AllaNia.Controllers
                     uint nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, m_uniqueId, m_uniqueId.Length, TsmSign, TsmSign == null ? 0 : (ushort)TsmSign.Length, null, 0, 10000);
                     if (nErrorCode == 0)
                     {
-                        ulong trx_handle = GetTransactionHandle(CurrentInterface);
-                        // Closing right away keeps this probe from leaving an open transaction
-                        // that would block the next StartTicket.
+                        ulong trx_handle = hTrx;
+                        // Closing the probe's own handle right away keeps it from leaving an open
+                        // transaction that would block the next StartTicket.
                         nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
                     }
                     for (int j = 0; j < m_uniqueId.Length; j++)
@@ -519,6 +520,7 @@ namespace AllaNia.Controllers
 
         private void AddTrxHandlesM(uint hInt, ulong hTrx, Byte IsBackGround)
         {
+            ACTIVE_TRX_HANDLE = hTrx;
         }
 
         /// <summary>
@@ -933,6 +935,7 @@ namespace AllaNia.Controllers
                        m_uniqueId, m_uniqueId.Length,
                        TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
                        null, 0, 10000);
+                    AddTrxHandlesM(CurrentInterface, hTrx, isBackground);
 
                     // An unfinished transaction is voided and closed through FisIptal. The code
                     // stays nonzero, so the block below still reports it and this call returns the
@@ -952,20 +955,21 @@ namespace AllaNia.Controllers
                     }
                 }
 
-                // Any failure is reported and the shared handle is closed, so callers can simply
-                // return on a nonzero result.
+                // Any failure is reported and the shared handle is closed and cleared, so callers
+                // can simply return on a nonzero result.
                 if (nErrorCode != 0)
                 {
                     HandleErrorCode(nErrorCode);
                     ulong trx_handle = GetTransactionHandle(CurrentInterface);
                     GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                    ACTIVE_TRX_HANDLE = 0;
                 }
                 return nErrorCode;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // An exception yields 0, so callers go on as if a transaction were open.
-                return 0;
+                // An exception yields its own code, so callers stop as on any failed start.
+                return (uint)e.HResult;
             }
         }
 
@@ -1129,10 +1133,12 @@ namespace AllaNia.Controllers
 
 
                         // Zeroing the ID before closing makes the next StartTicket begin a new
-                        // receipt.
+                        // receipt; a closed receipt no longer holds the shared handle.
                         Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                         ulong trx_handle = GetTransactionHandle(CurrentInterface);
                         nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                        if (nErrorCode == 0)
+                            ACTIVE_TRX_HANDLE = 0;
                     }
                     String MessageFis = "";
                     // Runs also after a partial payment; 24 bytes give a 48-character hex string.
@@ -1299,6 +1305,7 @@ namespace AllaNia.Controllers
 
                 ulong trx_handle = GetTransactionHandle(CurrentInterface);
                 GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                ACTIVE_TRX_HANDLE = 0;
                 Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                 HandleErrorCode(nErrorCode);
             }
@@ -1447,11 +1454,11 @@ namespace AllaNia.Controllers
                             break;
                     }
                 }
-                // When the transaction is not resumed, the handle is closed and m_uniqueId zeroed,
-                // so the next sale starts clean.
+                // When the transaction is not resumed, the probe's handle is closed and m_uniqueId
+                // zeroed, so the next sale starts clean.
                 if (!UzantiliMI)
                 {
-                    ulong trx_handle = GetTransactionHandle(CurrentInterface);
+                    ulong trx_handle = trx;
                     nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
                     Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                     UzantiliMI = false;
@@ -1494,6 +1501,7 @@ namespace AllaNia.Controllers
             {
                 ulong trx_handle = GetTransactionHandle(CurrentInterface);
                 GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                ACTIVE_TRX_HANDLE = 0;
                 Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                 HandleErrorCode(nErrorCode);
             }
@@ -1711,6 +1719,7 @@ namespace AllaNia.Controllers
                         m_uniqueId, m_uniqueId.Length,
                         TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
                         null, 0, 10000);
+                    AddTrxHandlesM(CurrentInterface, trx_handle, isBackground);
                     if (nErrorCode != 0)
                         HandleErrorCode(nErrorCode);
                     nErrorCode = GMPSmartDLL.FP3_OptionFlags(

@@ -216,6 +216,7 @@ namespace Entegrasyon.Tests
             Assert.Matches("^[0-9A-F]{48}$", first);
             Assert.NotEqual(first, second);
             Assert.Contains(FormFixture.Hex(FiscalDevice.Receipts.Last().UniqueId), Run(() => sale.GETUniqID()));
+            Assert.Matches("^[0-9A-F]{48}$", Run(() => sale.Create_UNIQ()));
         }
 
         [Fact]
