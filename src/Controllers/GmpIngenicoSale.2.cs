@@ -218,6 +218,8 @@ namespace AllaNia.Controllers
                 System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show("Fiş limiti aşıldı. Faturalı işleme geçmek ister misiniz?", "Warning!", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 if (dialogResult == System.Windows.Forms.DialogResult.OK)
                 {
+                    // The item that hit the limit is kept for the replay on the invoice.
+                    stItemList.Add(stItem);
                     ST_TICKET stTicketreturn = new ST_TICKET();
                     ST_ITEM st_item = new ST_ITEM();
                     // Reads the current ticket state into stTicket before voiding, so the copy
