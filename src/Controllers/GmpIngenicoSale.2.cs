@@ -742,8 +742,8 @@ namespace AllaNia.Controllers
         /// <summary>
         /// Sells a table of items through the batch route. The queueing calls follow the device's
         /// order: start, header, option flags, items, payment, totals, pre-footer, footer, close.
-        /// YazarkasayaVeriGonder then sends the queue, and any exception is logged rather than
-        /// thrown.
+        /// YazarkasayaVeriGonder then sends the queue and its code comes back in error; any
+        /// exception is logged rather than thrown.
         /// </summary>
         public string Satis(DataTable dt, out uint? error, uint NakitToplam = 0, uint KrediToplam = 0,int basamak=0,string uniqid="")
         {
@@ -770,7 +770,7 @@ namespace AllaNia.Controllers
                 MFOnceYazdir();
                 MFYazdir();
                 HandleKapat();
-                YazarkasayaVeriGonder();
+                error = YazarkasayaVeriGonder();
 
             }
             catch (Exception e )

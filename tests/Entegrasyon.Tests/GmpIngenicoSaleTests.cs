@@ -185,6 +185,18 @@ namespace Entegrasyon.Tests
             Assert.Equal("TInvoice 1500 1:1500", cash.Type + " " + cash.Invoice + " " + Payments(cash));
             Assert.Equal("TInvoice 2500 19:2500", veresiye.Type + " " + veresiye.Total + " " + Payments(veresiye));
             Assert.True(cash.Finished && veresiye.Finished);
+
+            Array.Copy(cash.UniqueId, sale.m_uniqueId, 24);
+            Assert.Equal(FiscalDevice.ERR_NO_TRANSACTION, Run(() => { uint? e; sale.BilgiFisi(false, 1, 1000, 0, "F102", "12345678901", "", DateTime.Today, Items(), out e, 0, true, false); return e; }));
+            Assert.Equal(veresiye, FiscalDevice.Receipts.Last());
+        }
+
+        [Fact]
+        public void KisimClick_BeforePairingStopsAtTheStart()
+        {
+            Run(() => new GmpIngenicoSale().KisimClick(Item("ÇAY", 1000)));
+
+            Assert.EndsWith(" KisimClick 96", System.IO.File.ReadAllLines(LogWriter.Instance.DosyaYolu).Last());
         }
 
         [Fact]
