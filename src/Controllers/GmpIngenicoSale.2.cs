@@ -1658,8 +1658,8 @@ namespace AllaNia.Controllers
         /// Issues an invoice-type receipt. It fills invoice details, opens a transaction when the
         /// library reports none, sets the invoice and header, and then either sells the table's
         /// items on open account or takes a single cash payment of cash plus credit. Errors are
-        /// reported without stopping later steps, exceptions are swallowed, and the cached receipt
-        /// ID is returned.
+        /// reported without stopping later steps; the payment's code, or an exception's, comes back
+        /// in error, and the cached receipt ID is returned.
         /// </summary>
         public String BilgiFisi(bool irsaliye, int faturaTipi, uint NakitToplam, uint KrediToplam, string faturaNo, string tckNo, string vknNo, DateTime faturaTarihi, DataTable dt, out uint? error, int basamak, bool tahsilat, bool veresiye)
         {
@@ -1768,9 +1768,9 @@ namespace AllaNia.Controllers
                     stPaymentRequest[0].subtypeOfPayment = 0;
                     stPaymentRequest[0].payAmount = NakitToplam + KrediToplam;
                     stPaymentRequest[0].payAmountCurrencyCode = currency;
-                    uint avw = GetPayment(stPaymentRequest, 1);
+                    error = GetPayment(stPaymentRequest, 1);
                 }
-            }catch (Exception e) { }
+            }catch (Exception e) { error = (uint)e.HResult; }
             return UNIQ(false);
         }
 
@@ -2030,15 +2030,15 @@ namespace AllaNia.Controllers
         }
 
         /// <summary>
-        /// Queues a transaction-start command built from the interface's stored ID; nothing is sent
-        /// until YazarkasayaVeriGonder runs.
+        /// Queues a transaction-start command built from m_uniqueId, which Satis loads from its
+        /// uniqid; nothing is sent until YazarkasayaVeriGonder runs.
         /// </summary>
         private void HandleAc()
         {
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
 
-            bufferLen = GMPSmartDLL.prepare_Start(buffer, buffer.Length, GetUniqueIdByInterface(CurrentInterface), 24,
+            bufferLen = GMPSmartDLL.prepare_Start(buffer, buffer.Length, m_uniqueId, 24,
                 null, 0, null, 0);
             AddIntoCommandBatch("prepare_Start", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
         }
@@ -2426,9 +2426,10 @@ namespace AllaNia.Controllers
         /// <summary>
         /// Sends the queued batch. It walks the packed TLV blocks, passes each sale or value-added
         /// block to FP3_MultipleCommand with the shared handle, and stores the handle returned.
-        /// After success each row's text becomes its command's message and the queue is cleared.
+        /// After success each row's text becomes its command's message; the queue is cleared after
+        /// every send. Returns the device code of the send.
         /// </summary>
-        private void YazarkasayaVeriGonder()
+        private uint YazarkasayaVeriGonder()
         {
             uint nErrorCode = 0;
 
@@ -2442,7 +2443,7 @@ namespace AllaNia.Controllers
                 sendBufferLen = (UInt16)GetBatchCommand(sendBuffer);
                 // An empty queue sends nothing and skips error handling.
                 if (sendBufferLen == 0)
-                                          return;
+                                          return nErrorCode;
 
                 var cur_len = (ushort)0;
 
@@ -2510,12 +2511,16 @@ namespace AllaNia.Controllers
                         listBatchCommand.Items[i].SubItems[2].Text = GMP_Tools.SetEncoding(MessageBytes);
 
                     }
-                    // The queue is cleared only after success; after a failure its rows stay and
-                    // are sent again with the next batch.
-                    listBatchCommand.Items.Clear();
+                    // The batch closed its receipt, so its ID is zeroed as after a direct sale and
+                    // the next batch begins a new receipt.
+                    Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                 }
+                // The queue is cleared after every send, so a failed batch is not sent again with
+                // the next one.
+                listBatchCommand.Items.Clear();
 
             HandleErrorCode(nErrorCode);
+            return nErrorCode;
         }
 
         #endregion

@@ -122,12 +122,14 @@ namespace Entegrasyon.Tests
         [Fact]
         public void Satis_TheTableThroughTheBatchPaidInCashOrByCard()
         {
-            Run(() => { uint? error; return sale.Satis(Items(), out error, 2500, 0); }, "Satış kısmı");
+            string uniqid = Run(() => sale.Create_UNIQ());
+            Run(() => { uint? error; return sale.Satis(Items(), out error, 2500, 0, 0, uniqid); }, "Satış kısmı");
             FiscalDevice.Transaction cash = FiscalDevice.Receipts.Last();
             Run(() => { uint? error; return sale.Satis(Items(), out error, 0, 2500); }, "Satış kısmı");
             FiscalDevice.Transaction card = FiscalDevice.Receipts.Last();
 
             Assert.True(cash.Finished && card.Finished);
+            Assert.Equal(uniqid, FormFixture.Hex(cash.UniqueId));
             Assert.Equal("EKMEK:0,SU:1", string.Join(",", cash.Items.Select(i => i.Name + ":" + i.DeptIndex)));
             Assert.Equal("1:2500", Payments(cash));
             Assert.Equal("4:2500", Payments(card));
@@ -135,9 +137,23 @@ namespace Entegrasyon.Tests
         }
 
         [Fact]
+        public void Satis_TheTableThroughTheBatchAfterAShortOneIsVoided()
+        {
+            Assert.Equal(FiscalDevice.ERR_PAYMENT_NOT_COMPLETED, Run(() => { uint? error; sale.Satis(Items(), out error, 1000, 0); return error; }, "Satış kısmı"));
+            Run(() => sale.FisIptal());
+
+            Assert.Equal(0u, Run(() => { uint? error; sale.Satis(Items(), out error, 2500, 0); return error; }, "Satış kısmı"));
+            FiscalDevice.Transaction receipt = FiscalDevice.Receipts.Last();
+            Assert.True(receipt.Finished);
+            Assert.Equal("1:2500", Payments(receipt));
+            Assert.Null(FiscalDevice.Open);
+        }
+
+        [Fact]
         public void KisimClick_AraToplam_IslemIptal_KrediKarti_OnOneReceipt()
         {
             Run(() => sale.KisimClick(Item("ÇAY", 1000)));
+            Assert.Equal(FiscalDevice.Open.Handle, GmpIngenicoSale.ActiveTransactionHandle);
             Run(() => sale.KisimClick(Item("SİMİT", 500)));
             Run(() => sale.AraToplam());
             Assert.EndsWith("15.00", FiscalDevice.Paper.Last());
