@@ -280,7 +280,7 @@ namespace AllaNia
                     ulong transactionHandle = 0;
                     uint retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, TsmSign, TsmSign == null ? 0 : TsmSign.Length, null, 0, 10000);
                     AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
-                    if (retcode == 2080) retcode = ReloadTransaction();
+                    if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE) retcode = ReloadTransaction();
                 }
             }
             catch (Exception ex)
@@ -457,7 +457,7 @@ namespace AllaNia
                     retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, uniqueId, uniqueId.Length, null, 0, null, 0, 10000);
                     AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
                     bool transactionReloaded = false;
-                    if (retcode == 2080)
+                    if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                     {
                         DialogResult dialogResult = MessageBox.Show(Localization.IncompleteTransactionDesc, Localization.IncompleteTransactionDesc, MessageBoxButtons.OKCancel);
                         switch (dialogResult)
@@ -598,7 +598,7 @@ namespace AllaNia
                         MessageBox.Show("Tutar Girin...");
                         return;
                     }
-                    paymentRequest.typeOfPayment = 28;
+                    paymentRequest.typeOfPayment = (uint)EPaymentTypes.PAYMENT_REFUND;
                     paymentRequest.subtypeOfPayment = 0;
                     paymentRequest.payAmount = amount;
                     paymentRequest.payAmountCurrencyCode = 949;
@@ -710,12 +710,12 @@ namespace AllaNia
                     if (ticket.TotalReceiptPayment >= totalAmount)
                     {
                         retcode = GMPSmartDLL.FP3_PrintTotalsAndPayments(CurrentInterface, GetTransactionHandle(CurrentInterface), SystemTimeOut);
-                        if (retcode != 0 && retcode != 2080)
+                        if (retcode != 0 && retcode != (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                         {
                             break;
                         }
                         retcode = GMPSmartDLL.FP3_PrintBeforeMF(CurrentInterface, GetTransactionHandle(CurrentInterface), SystemTimeOut);
-                        if (retcode != 0 && retcode != 2080)
+                        if (retcode != 0 && retcode != (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                         {
                             break;
                         }
@@ -724,7 +724,7 @@ namespace AllaNia
                         {
                             userMessages[i] = new ST_USER_MESSAGE();
                         }
-                        userMessages[0].flag = 8208;
+                        userMessages[0].flag = (int)GMPResponseCodes.SET_MSG_ALIGN_CENTER | (int)GMPResponseCodes.TAG_PRT_MSG_TEXT;
                         userMessages[0].message = "Teşekkur Ederiz";
                         userMessages[0].len = (byte)"Teşekkur Ederiz".Length;
                         userMessages[1].flag = 1040;
@@ -732,7 +732,7 @@ namespace AllaNia
                         userMessages[1].len = (byte)"/Bitmap/INGEW.bmp".Length;
                         retcode = Json_GMPSmartDLL.FP3_PrintUserMessage(CurrentInterface, GetTransactionHandle(CurrentInterface), ref userMessages, 2, ref ticket, SystemTimeOut);
                         retcode = GMPSmartDLL.FP3_PrintMF(CurrentInterface, GetTransactionHandle(CurrentInterface), SystemTimeOut);
-                        if (retcode != 0 && retcode != 2080)
+                        if (retcode != 0 && retcode != (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                         {
                             break;
                         }
@@ -742,12 +742,12 @@ namespace AllaNia
                         DeleteTrxHandles(CurrentInterface, transactionHandle);
                     }
                     break;
-                case 2085:
+                case (uint)GMPResponseCodes.GMP_BANK_APPLICATION_INTERRUPTED_BANK_ERROR:
                     break;
-                case 2086:
+                case (uint)GMPResponseCodes.GMP_BANK_APPLICATION_INTERRUPTED_TIMEOUT:
                     if (ticket.totalNumberOfPayments != 0 && ticket.stPayment[0] != null)
                     {
-                        if (stPaymentRequest[0].typeOfPayment == 4 || stPaymentRequest[0].typeOfPayment == 16)
+                        if (stPaymentRequest[0].typeOfPayment == (uint)EPaymentTypes.PAYMENT_CREDIT_CARD || stPaymentRequest[0].typeOfPayment == (uint)EPaymentTypes.PAYMENT_COMMERCIAL_CARD)
                         {
                             paymentErrorText += string.Format(Environment.NewLine + "{0}({1})", ticket.stPayment[ticket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorMsg, ticket.stPayment[ticket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorCode);
                             paymentErrorText += string.Format(Environment.NewLine + "{0}({1})", ticket.stPayment[ticket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorMsg, ticket.stPayment[ticket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorCode);
@@ -764,17 +764,17 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = Json_GMPSmartDLL.prepare_Payment(buffer, buffer.Length, ref stPaymentRequest[0]);
-            AddIntoCommandBatch("prepare_Payment", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_Payment", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             return 0;
         }
 
         public void HandleErrorCode(uint errorCode)
         {
             ulong transactionHandle = 0;
-            if (errorCode == 2317)
+            if (errorCode == (uint)GMPResponseCodes.GMP_UNIQUEID_ALREADY_IN_LIST)
             {
                 uint retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, m_uniqueId, 24, TsmSign, TsmSign == null ? 0 : TsmSign.Length, null, 0, 10000);
-                if (retcode == 2080) retcode = ReloadTransaction();
+                if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE) retcode = ReloadTransaction();
             }
             errorResponseReturning = errorCode;
         }
@@ -800,7 +800,7 @@ namespace AllaNia
             retcode = Json_GMPSmartDLL.FP3_GetTicket(CurrentInterface, GetTransactionHandle(CurrentInterface), ref ticket, 10000);
             if (retcode != 0) return retcode;
             if (ticket.stPayment[0].payAmount == ticket.stPayment[0].orgAmount) return 0;
-            return 2080;
+            return (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE;
         }
 
         private void UpdateTrxHandles(uint hInt)
@@ -907,7 +907,7 @@ namespace AllaNia
                 byte[] userData = new byte[] { 116, 101, 115, 116, 100, 97, 116, 97 };
                 retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, m_uniqueId, 24, TsmSign, TsmSign == null ? 0 : TsmSign.Length, userData, userData.Length, 10000);
                 AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
-                if (retcode == 2080)
+                if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                 {
                     HandleErrorCode(retcode);
                     ulong activeHandle = GetTransactionHandle(CurrentInterface);
@@ -937,7 +937,7 @@ namespace AllaNia
                 byte[] userData = new byte[] { 116, 101, 115, 116, 100, 97, 116, 97 };
                 retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref TranHandle, isBackground, m_uniqueId, 24, TsmSign, TsmSign == null ? 0 : TsmSign.Length, userData, userData.Length, 10000);
                 AddTrxHandles(CurrentInterface, TranHandle, isBackground);
-                if (retcode == 2080)
+                if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                 {
                     HandleErrorCode(retcode);
                     ulong activeHandle = GetTransactionHandle(CurrentInterface);
@@ -1081,7 +1081,7 @@ namespace AllaNia
             ulong transactionHandle = 0;
             uint retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, TsmSign, TsmSign == null ? 0 : TsmSign.Length, null, 0, 10000);
             AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
-            if (retcode == 2080) retcode = ReloadTransaction();
+            if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE) retcode = ReloadTransaction();
         }
 
         public string UNIQ(bool yeni)
@@ -1167,7 +1167,7 @@ namespace AllaNia
                         HandleErrorCode(retcode);
                     }
                     retcode = GMPSmartDLL.FP3_TicketHeader(CurrentInterface, GetTransactionHandle(CurrentInterface), TTicketType.TInvoice, SystemTimeOut);
-                    if (retcode != 0 && retcode != 2078)
+                    if (retcode != 0 && retcode != (uint)GMPResponseCodes.GMP_RECEIPT_HEADER_ALREADY_SET)
                     {
                         HandleErrorCode(retcode);
                     }
@@ -1187,7 +1187,7 @@ namespace AllaNia
                             {
                                 cashRequests[i] = new ST_PAYMENT_REQUEST();
                             }
-                            cashRequests[0].typeOfPayment = 1;
+                            cashRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
                             cashRequests[0].subtypeOfPayment = 0;
                             cashRequests[0].payAmount = NakitToplam;
                             cashRequests[0].payAmountCurrencyCode = currency;
@@ -1211,7 +1211,7 @@ namespace AllaNia
                                 {
                                     cardRequests[i] = new ST_PAYMENT_REQUEST();
                                 }
-                                cardRequests[0].typeOfPayment = 4;
+                                cardRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CREDIT_CARD;
                                 cardRequests[0].subtypeOfPayment = 0;
                                 cardRequests[0].payAmount = KrediToplam;
                                 cardRequests[0].payAmountCurrencyCode = currency;
@@ -1408,7 +1408,7 @@ namespace AllaNia
             {
                 paymentRequests[i] = new ST_PAYMENT_REQUEST();
             }
-            paymentRequests[0].typeOfPayment = 1;
+            paymentRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
             paymentRequests[0].subtypeOfPayment = 0;
             paymentRequests[0].payAmount = amount;
             paymentRequests[0].payAmountCurrencyCode = currency;
@@ -1439,7 +1439,7 @@ namespace AllaNia
                     {
                         paymentRequests[i] = new ST_PAYMENT_REQUEST();
                     }
-                    paymentRequests[0].typeOfPayment = 4;
+                    paymentRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CREDIT_CARD;
                     paymentRequests[0].subtypeOfPayment = 0;
                     paymentRequests[0].payAmount = amount;
                     paymentRequests[0].payAmountCurrencyCode = currency;
@@ -1607,7 +1607,7 @@ namespace AllaNia
                 retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, uniqueId, uniqueId.Length, null, 0, null, 0, SystemTimeOut);
                 AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
                 bool transactionReloaded = false;
-                if (retcode == 2080)
+                if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                 {
                     DialogResult dialogResult = MessageBox.Show("OKC İçersinde İşlem Mevcut İptal Etmek İstermisiniz", "Uyarı", MessageBoxButtons.OKCancel);
                     switch (dialogResult)
@@ -1794,7 +1794,7 @@ namespace AllaNia
                     HandleErrorCode(retcode);
                 }
                 retcode = GMPSmartDLL.FP3_TicketHeader(CurrentInterface, GetTransactionHandle(CurrentInterface), TTicketType.TInvoice, SystemTimeOut);
-                if (retcode != 0 && retcode != 2078)
+                if (retcode != 0 && retcode != (uint)GMPResponseCodes.GMP_RECEIPT_HEADER_ALREADY_SET)
                 {
                     HandleErrorCode(retcode);
                 }
@@ -1818,7 +1818,7 @@ namespace AllaNia
                         {
                             cashRequests[i] = new ST_PAYMENT_REQUEST();
                         }
-                        cashRequests[0].typeOfPayment = 1;
+                        cashRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
                         cashRequests[0].subtypeOfPayment = 0;
                         cashRequests[0].payAmount = NakitToplam;
                         cashRequests[0].payAmountCurrencyCode = currency;
@@ -1842,7 +1842,7 @@ namespace AllaNia
                             {
                                 cardRequests[i] = new ST_PAYMENT_REQUEST();
                             }
-                            cardRequests[0].typeOfPayment = 4;
+                            cardRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CREDIT_CARD;
                             cardRequests[0].subtypeOfPayment = 0;
                             cardRequests[0].payAmount = KrediToplam;
                             cardRequests[0].payAmountCurrencyCode = currency;
@@ -1885,7 +1885,7 @@ namespace AllaNia
                     byte[] startUniqueId = new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
                     retcode = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, startUniqueId, startUniqueId.Length, null, 0, null, 0, 10000);
                     AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
-                    if (retcode == 2080)
+                    if (retcode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                     {
                         FisIptalLocal();
                         retcode = 0;
@@ -1982,11 +1982,11 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_VoidAll(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_VoidAll", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_VoidAll", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             Array.Clear(buffer, 0, buffer.Length);
             bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_Close(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_Close", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_Close", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             ClearTransactionUniqueId(CurrentInterface);
         }
 
@@ -1995,7 +1995,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_Start(buffer, buffer.Length, GetUniqueIdByInterface(CurrentInterface), 24, null, 0, null, 0);
-            AddIntoCommandBatch("prepare_Start", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_Start", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
         }
 
         private void FisBasligiYazdir()
@@ -2005,7 +2005,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_TicketHeader(buffer, buffer.Length, (TTicketType)ticketType);
-            AddIntoCommandBatch("prepare_TicketHeader", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_TicketHeader", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
         }
 
         private void OptionFlags()
@@ -2013,7 +2013,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_OptionFlags(buffer, buffer.Length, 7ul, 0ul);
-            AddIntoCommandBatch("prepare_OptionFlags", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_OptionFlags", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
         }
 
         private void OdemeSekliYazdir(uint NakitToplam = 0u, uint KrediToplam = 0u)
@@ -2029,7 +2029,7 @@ namespace AllaNia
                 {
                     paymentRequests[i] = new ST_PAYMENT_REQUEST();
                 }
-                paymentRequests[0].typeOfPayment = 1;
+                paymentRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
                 paymentRequests[0].subtypeOfPayment = 0;
                 paymentRequests[0].payAmount = amount;
                 paymentRequests[0].payAmountCurrencyCode = currency;
@@ -2052,7 +2052,7 @@ namespace AllaNia
                     {
                         paymentRequests[i] = new ST_PAYMENT_REQUEST();
                     }
-                    paymentRequests[0].typeOfPayment = 4;
+                    paymentRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CREDIT_CARD;
                     paymentRequests[0].subtypeOfPayment = 0;
                     paymentRequests[0].payAmount = KrediToplam;
                     paymentRequests[0].payAmountCurrencyCode = currency;
@@ -2096,7 +2096,7 @@ namespace AllaNia
             {
                 ST_PAYMENT_REQUEST[] paymentRequests = new ST_PAYMENT_REQUEST[1];
                 paymentRequests[0] = new ST_PAYMENT_REQUEST();
-                paymentRequests[0].typeOfPayment = 8;
+                paymentRequests[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_YEMEKCEKI;
                 paymentRequests[0].subtypeOfPayment = 0;
                 paymentRequests[0].payAmount = Amount;
                 paymentRequests[0].payAmountCurrencyCode = 949;
@@ -2170,7 +2170,7 @@ namespace AllaNia
                 byte[] buffer = new byte[1024];
                 int bufferLen = 0;
                 bufferLen = Json_GMPSmartDLL.prepare_ItemSale(buffer, buffer.Length, ref item);
-                AddIntoCommandBatch("prepare_ItemSale", 16747145, buffer, bufferLen);
+                AddIntoCommandBatch("prepare_ItemSale", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             }
         }
 
@@ -2183,12 +2183,12 @@ namespace AllaNia
             if (YuzdeselIndirim)
             {
                 bufferLen = GMPSmartDLL.prepare_Dec(buffer, buffer.Length, Convert.ToByte(changedAmount.ToString()), m_itemNo);
-                AddIntoCommandBatch("prepare_Dec", 16747145, buffer, bufferLen);
+                AddIntoCommandBatch("prepare_Dec", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             }
             else
             {
                 bufferLen = GMPSmartDLL.prepare_Minus_Ex(buffer, buffer.Length, changedAmount, message, m_itemNo);
-                AddIntoCommandBatch("prepare_Minus_Ex", 16747145, buffer, bufferLen);
+                AddIntoCommandBatch("prepare_Minus_Ex", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             }
         }
 
@@ -2197,7 +2197,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_Pretotal(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_Pretotal", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_Pretotal", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
         }
 
         private void ToplamYazdir()
@@ -2206,7 +2206,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_PrintTotalsAndPayments(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_PrintTotalsAndPayments", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_PrintTotalsAndPayments", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             HandleErrorCode(retcode);
         }
 
@@ -2216,7 +2216,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_PrintBeforeMF(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_PrintBeforeMF", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_PrintBeforeMF", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             HandleErrorCode(retcode);
         }
 
@@ -2226,7 +2226,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_PrintMF(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_PrintMF", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_PrintMF", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             HandleErrorCode(retcode);
         }
 
@@ -2236,7 +2236,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_Close(buffer, buffer.Length);
-            AddIntoCommandBatch("prepare_Close", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_Close", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             if (retcode == 0) ClearTransactionUniqueId(CurrentInterface);
             HandleErrorCode(retcode);
         }
@@ -2247,7 +2247,7 @@ namespace AllaNia
             byte[] buffer = new byte[1024];
             int bufferLen = 0;
             bufferLen = GMPSmartDLL.prepare_VoidPayment(buffer, buffer.Length, 0);
-            AddIntoCommandBatch("prepare_VoidPayment", 16747145, buffer, bufferLen);
+            AddIntoCommandBatch("prepare_VoidPayment", (int)GMPResponseCodes.TAG_APP_SYS_SALE, buffer, bufferLen);
             HandleErrorCode(retcode);
         }
 
@@ -2402,15 +2402,15 @@ namespace AllaNia
                 offset += commandDataLen;
                 switch (tag)
                 {
-                    case 16747145:
-                    case 16747401:
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_SALE:
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_VAS:
                         transactionHandle = GetTransactionHandle(CurrentInterface);
                         retcode = Json_GMPSmartDLL.FP3_MultipleCommand(CurrentInterface, ref transactionHandle, ref returnCodes, ref numberOfReturnCodes, commandData, commandDataLen, ref m_stTicket, 100000);
                         ACTIVE_TRX_HANDLE = transactionHandle;
                         break;
-                    case 16747136:
-                    case 16747392:
-                        retcode = 65535;
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_SALE_UNATTENDED:
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_VAS_UNATTENDED:
+                        retcode = (uint)GMPResponseCodes.GMP_NOT_IMPLEMENTED_FEATURE;
                         break;
                 }
             }
@@ -2521,15 +2521,15 @@ namespace AllaNia
                 offset += commandDataLen;
                 switch (tag)
                 {
-                    case 16747145:
-                    case 16747401:
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_SALE:
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_VAS:
                         transactionHandle = GetTransactionHandle(CurrentInterface);
                         retcode = Json_GMPSmartDLL.FP3_MultipleCommand(CurrentInterface, ref transactionHandle, ref returnCodes, ref numberOfReturnCodes, commandData, commandDataLen, ref ticket, 100000);
                         ACTIVE_TRX_HANDLE = transactionHandle;
                         break;
-                    case 16747136:
-                    case 16747392:
-                        retcode = 65535;
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_SALE_UNATTENDED:
+                    case (uint)GMPResponseCodes.TAG_APP_SYS_VAS_UNATTENDED:
+                        retcode = (uint)GMPResponseCodes.GMP_NOT_IMPLEMENTED_FEATURE;
                         break;
                 }
             }

@@ -360,7 +360,7 @@ namespace AllaNia.Controllers
                 stPaymentRequest[i] = new ST_PAYMENT_REQUEST();
             }
 
-            stPaymentRequest[0].typeOfPayment = 1; // 1 : payment type cash TL
+            stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
             stPaymentRequest[0].subtypeOfPayment = 0;
             stPaymentRequest[0].payAmount = tutarr;
             stPaymentRequest[0].payAmountCurrencyCode = iCurrencyy;
@@ -903,7 +903,7 @@ namespace AllaNia.Controllers
             {
                 stPaymentRequest[i] = new ST_PAYMENT_REQUEST();
             }
-            stPaymentRequest[0].typeOfPayment = 1; // 1 : payment type cash TL
+            stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
             stPaymentRequest[0].subtypeOfPayment = 0;
             stPaymentRequest[0].payAmount = amount;
             stPaymentRequest[0].payAmountCurrencyCode = sCurrency;
@@ -1764,7 +1764,7 @@ namespace AllaNia.Controllers
                     {
                         stPaymentRequest[i] = new ST_PAYMENT_REQUEST();
                     }
-                    stPaymentRequest[0].typeOfPayment = 1; // 1 : payment type cash TL
+                    stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
                     stPaymentRequest[0].subtypeOfPayment = 0;
                     stPaymentRequest[0].payAmount = NakitToplam + KrediToplam;
                     stPaymentRequest[0].payAmountCurrencyCode = currency;
@@ -1997,7 +1997,7 @@ namespace AllaNia.Controllers
             }
 
             //Nakit ise Bu şekilde 
-            stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL; // 1 : payment type cash TL
+            stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
             stPaymentRequest[0].subtypeOfPayment = 0;
             stPaymentRequest[0].payAmount = tutarr;
             stPaymentRequest[0].payAmountCurrencyCode = cCurrency;
@@ -2160,7 +2160,7 @@ namespace AllaNia.Controllers
                 {
                     stPaymentRequest[i] = new ST_PAYMENT_REQUEST();
                 }
-                stPaymentRequest[0].typeOfPayment = 1; // 1 : payment type cash TL
+                stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
                 stPaymentRequest[0].subtypeOfPayment = 0;
                 stPaymentRequest[0].payAmount = tutar;
                 stPaymentRequest[0].payAmountCurrencyCode = sCurrency;
