@@ -133,7 +133,7 @@ namespace AllaNia
             StopListen();
             try
             {
-                int port = int.Parse("5010");
+                int port = 5010;
                 IDictionary channelProperties = new Hashtable();
                 channelProperties["port"] = port;
                 channelProperties["rejectRemoteRequests"] = true;
@@ -323,7 +323,7 @@ namespace AllaNia
                 DataRow row = KdvList.NewRow();
                 row[0] = i;
                 row[1] = departments[i].szDeptName.ToString();
-                row[2] = (taxRates[(int)departments[i].u8TaxIndex].taxRate / 100).ToString();
+                row[2] = (taxRates[departments[i].u8TaxIndex].taxRate / 100).ToString();
                 KdvList.Rows.Add(row);
             }
             grKdv.DataSource = KdvList;
@@ -625,8 +625,8 @@ namespace AllaNia
                         paymentRequest.bankBkmId = frmBankaIptal.pstPaymentApplicationInfoSelected.u16BKMId;
                     paymentRequest.payAmount = amount;
                     paymentRequest.terminalId = Encoding.Default.GetBytes(terminalNo);
-                    paymentRequest.batchNo = Convert.ToUInt32(batchNo);
-                    paymentRequest.stanNo = Convert.ToUInt32(stanNo);
+                    paymentRequest.batchNo = batchNo;
+                    paymentRequest.stanNo = stanNo;
                     paymentRequest.rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
                     paymentRequest.rawDataLen = (ushort)paymentRequest.rawData.Length;
                     paymentRequest.BankPaymentUniqueId = GenerateUniqueId();
@@ -640,8 +640,7 @@ namespace AllaNia
         {
             byte[] uniqueId = new byte[17];
             GMPSmartDLL.GenerateUniqueID(uniqueId);
-            string uniqueIdText = GMP_Tools.GetStringFromBytes(uniqueId);
-            return uniqueIdText;
+            return GMP_Tools.GetStringFromBytes(uniqueId);
         }
 
         private void FrmIngenico_FormClosing(object sender, FormClosingEventArgs e)
@@ -1412,8 +1411,7 @@ namespace AllaNia
             paymentRequests[0].subtypeOfPayment = 0;
             paymentRequests[0].payAmount = amount;
             paymentRequests[0].payAmountCurrencyCode = currency;
-            uint retcode = GetPayment(paymentRequests, 1);
-            return retcode;
+            return GetPayment(paymentRequests, 1);
         }
 
         public uint? KrediKartı(uint amount)
@@ -1452,8 +1450,7 @@ namespace AllaNia
                     paymentRequests[0].numberOfinstallments = (ushort)numberOfInstallments;
                     paymentRequests[0].rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
                     paymentRequests[0].rawDataLen = (ushort)paymentRequests[0].rawData.Length;
-                    uint paymentResult = GetPayment(paymentRequests, 1);
-                    return paymentResult;
+                    return GetPayment(paymentRequests, 1);
                 }
             }
             catch (Exception ex)
@@ -2280,13 +2277,11 @@ namespace AllaNia
                 {
                     int count = Convert.ToInt32(textAmount.Substring(0, textAmount.IndexOf('X')));
                     int separatorIndex = textAmount.IndexOf('X');
-                    int unitAmount = Convert.ToInt32(textAmount.Substring(separatorIndex + 1));
-                    amount = unitAmount;
+                    amount = Convert.ToInt32(textAmount.Substring(separatorIndex + 1));
                 }
                 else
                 {
-                    int plainAmount = Convert.ToInt32(textAmount);
-                    amount = plainAmount;
+                    amount = Convert.ToInt32(textAmount);
                 }
             }
             return amount;
@@ -2427,7 +2422,7 @@ namespace AllaNia
                     if (returnCodes[i] != null)
                     {
                         if (returnCodes[i].indexOfSubCommand == 0 || returnCodes[i].subCommand == 0) continue;
-                        if (returnCodes[i].retcode != 0) retcode = Convert.ToUInt32(returnCodes[i].retcode);
+                        if (returnCodes[i].retcode != 0) retcode = returnCodes[i].retcode;
                         GMPSmartDLL.GetErrorMessage(returnCodes[i].retcode, errorText);
                     }
                     listBatchCommand.Items[i].SubItems[2].Text = GMP_Tools.SetEncoding(errorText);
@@ -2672,8 +2667,7 @@ namespace AllaNia
 
         private void TransactionInfo(ListBox lst, string Item)
         {
-            ListViewItem listItem = new ListViewItem(Item);
-            lst.Items.Add(listItem.Text);
+            lst.Items.Add(Item);
         }
 
         private void radioButton028_CheckedChanged(object sender, EventArgs e)

@@ -11,8 +11,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
-using System.Reflection.Emit;
 using System.Text;
 using AllaNia.Models;
 using System.Data;
@@ -143,13 +141,12 @@ namespace AllaNia.Controllers
                     // Zeroing first means a failed FP3_Start yields 48 '0' characters rather than
                     // bytes from an earlier receipt.
                     System.Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
-                    uint nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, m_uniqueId, m_uniqueId.Length, TsmSign, TsmSign == null ? 0 : (ushort)TsmSign.Length, null, 0, 10000);
+                    uint nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, m_uniqueId, m_uniqueId.Length, TsmSign, TsmSign == null ? 0 : TsmSign.Length, null, 0, 10000);
                     if (nErrorCode == 0)
                     {
-                        ulong trx_handle = hTrx;
                         // Closing the probe's own handle right away keeps it from leaving an open
                         // transaction that would block the next StartTicket.
-                        nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                        nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, hTrx, 10000);
                     }
                     for (int j = 0; j < m_uniqueId.Length; j++)
                     {
@@ -181,7 +178,7 @@ namespace AllaNia.Controllers
             string sBarcode = "";
             // The same value 5 is used as the item amount, the invoice amount and the cash
             // payment, so all three stay equal.
-            int iTutar = Convert.ToInt32(5);
+            int iTutar = 5;
             UInt16 iCurrency = 949;
             byte iUnitValue = 0;
             uint iMiktar = 1;
@@ -221,7 +218,6 @@ namespace AllaNia.Controllers
                     // The item that hit the limit is kept for the replay on the invoice.
                     stItemList.Add(stItem);
                     ST_TICKET stTicketreturn = new ST_TICKET();
-                    ST_ITEM st_item = new ST_ITEM();
                     // Reads the current ticket state into stTicket before voiding, so the copy
                     // made next still holds the pre-void ticket for replaying items.
                     nErrorCode = Json_GMPSmartDLL.FP3_GetTicket(
@@ -244,25 +240,25 @@ namespace AllaNia.Controllers
                     ST_INVIOCE_INFO st_invoice_info = new ST_INVIOCE_INFO();
                     ulong trx_Handle = 0;
                     st_invoice_info.source = 0;
-                    st_invoice_info.amount = Convert.ToUInt64(5);
+                    st_invoice_info.amount = 5;
                     st_invoice_info.currency = iCurrency;
                     // The invoice number, TCK and VKN fields are fixed buffers of 25, 12 and 12
                     // bytes, and ConvertAscToBcdArray copies the text's encoded bytes into them
                     // from offset 0.
                     st_invoice_info.no = new byte[25];
                     ConvertAscToBcdArray("123123123", ref st_invoice_info.no,
-                        (int)st_invoice_info.no.Length);
+                        st_invoice_info.no.Length);
 
                     st_invoice_info.tck_no = new byte[12];
                     ConvertAscToBcdArray("987987897",
                         ref st_invoice_info.tck_no,    /*TCK No              */
-                        (int)st_invoice_info.tck_no.Length);
+                        st_invoice_info.tck_no.Length);
 
                     st_invoice_info.vk_no = new byte[12];
                     ConvertAscToBcdArray(
                           "005225545",
                         ref st_invoice_info.vk_no,    /*VKN No              */
-                        (int)st_invoice_info.vk_no.Length);
+                        st_invoice_info.vk_no.Length);
 
 
                     st_invoice_info.date = new byte[3];
@@ -276,7 +272,7 @@ namespace AllaNia.Controllers
                     ConvertStringToHexArray(
                         sFisTarihi,
                         ref st_invoice_info.date,    /*050908              */
-                        (int)st_invoice_info.date.Length);
+                        st_invoice_info.date.Length);
                     Array.Reverse(st_invoice_info.date);
                     // A new transaction is started only when the shared handle reads 0; otherwise
                     // the invoice is set on the transaction that handle names.
@@ -285,7 +281,7 @@ namespace AllaNia.Controllers
                         ulong trx_handle = 0;
                         nErrorCode = GMPSmartDLL.FP3_Start(
                             CurrentInterface, ref trx_handle, isBackground,
-                            GetUniqueIdByInterface(CurrentInterface), (UInt16)24,
+                            GetUniqueIdByInterface(CurrentInterface), 24,
                             null, 0,
                             null, 0, 10000);
                         AddTrxHandlesM(CurrentInterface, trx_handle, isBackground);
@@ -299,7 +295,7 @@ namespace AllaNia.Controllers
                             CurrentInterface,
                             GetTransactionHandle(CurrentInterface),
                             ref trx_Handle,
-                            7, 0, (UInt16)10000);
+                            7, 0, 10000);
                         if (nErrorCode != 0)
                             HandleErrorCode(nErrorCode);
                     }
@@ -350,10 +346,8 @@ namespace AllaNia.Controllers
             }
 
             //Ödeme Yazdırma
-            uint tutarr = (uint)iTutar;
             // The cash payment below runs whether or not the invoice branch ran, and also when the
             // user cancelled the invoice prompt.
-            UInt16 iCurrencyy = iCurrency;
             ST_PAYMENT_REQUEST[] stPaymentRequest = new ST_PAYMENT_REQUEST[1];
             for (int i = 0; i < stPaymentRequest.Length; i++)
             {
@@ -362,8 +356,8 @@ namespace AllaNia.Controllers
 
             stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
             stPaymentRequest[0].subtypeOfPayment = 0;
-            stPaymentRequest[0].payAmount = tutarr;
-            stPaymentRequest[0].payAmountCurrencyCode = iCurrencyy;
+            stPaymentRequest[0].payAmount = (uint)iTutar;
+            stPaymentRequest[0].payAmountCurrencyCode = iCurrency;
             // GetPayment finalizes and closes the receipt only when the paid total covers the
             // amount due.
             GetPayment(stPaymentRequest, 1);
@@ -538,7 +532,7 @@ namespace AllaNia.Controllers
             {
                 if (System.Windows.Forms.MessageBox.Show("ÖKC Fisi Yenilenmis. Yüklemek ister misiniz?", "UYARI", System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                 {
-                    uint error = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length, null, 0, 10000);
+                    uint error = GMPSmartDLL.FP3_Start(CurrentInterface, ref hTrx, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, TsmSign, TsmSign == null ? 0 : TsmSign.Length, null, 0, 10000);
                     AddTrxHandlesM(CurrentInterface, hTrx, isBackground);
                     if (error == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                         error = ReloadTransaction();
@@ -670,8 +664,8 @@ namespace AllaNia.Controllers
                     nErrorCode = GMPSmartDLL.FP3_Start(
                                                           CurrentInterface, ref hTrx, isBackground,
                         GetUniqueIdByInterface(CurrentInterface), 24,
-                        TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
-                       m_Extra, (ushort)7, 10000);
+                        TsmSign, TsmSign == null ? 0 : TsmSign.Length,
+                       m_Extra, 7, 10000);
 
                     AddTrxHandlesM(CurrentInterface, hTrx, isBackground);
 
@@ -823,8 +817,7 @@ namespace AllaNia.Controllers
                 }
                 else  if(nakitKredi == 2)
                 {
-                    uint? ms_error = KrediKartı(tutar);
-                    return ms_error;
+                    return KrediKartı(tutar);
                 }
               
             }
@@ -846,7 +839,6 @@ namespace AllaNia.Controllers
             ulong trx_Handle = 0;
 
             uint nErrorCode;
-            UInt16 sCurrency = 949;
 
             while (true)
             {
@@ -876,7 +868,7 @@ namespace AllaNia.Controllers
                     LogWriter.Instance.LogInfo(nErrorCode.ToString() + " KisimClick 107");
                     Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                     ulong trx_handle = GetTransactionHandle(CurrentInterface);
-                    uint z_nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                    GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
                     continue;
                 }
                 break;
@@ -907,9 +899,7 @@ namespace AllaNia.Controllers
             stPaymentRequest[0].subtypeOfPayment = 0;
             stPaymentRequest[0].payAmount = amount;
             stPaymentRequest[0].payAmountCurrencyCode = sCurrency;
-            uint nErrorCode;
-            nErrorCode = GetPayment(stPaymentRequest, 1);
-            return nErrorCode;
+            return GetPayment(stPaymentRequest, 1);
         }
 
 
@@ -935,7 +925,7 @@ namespace AllaNia.Controllers
                     nErrorCode = GMPSmartDLL.FP3_Start(
                                                                  CurrentInterface, ref hTrx, isBackground,
                        m_uniqueId, m_uniqueId.Length,
-                       TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
+                       TsmSign, TsmSign == null ? 0 : TsmSign.Length,
                        null, 0, 10000);
                     AddTrxHandlesM(CurrentInterface, hTrx, isBackground);
 
@@ -989,7 +979,7 @@ namespace AllaNia.Controllers
             if (errorCode == (uint)GMPResponseCodes.GMP_UNIQUEID_ALREADY_IN_LIST)
             {
                 uint error = GMPSmartDLL.FP3_Start(CurrentInterface, ref trx_handle, isBackground, m_uniqueId, m_uniqueId.Length,
-                    TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length, null, 0, 10000);
+                    TsmSign, TsmSign == null ? 0 : TsmSign.Length, null, 0, 10000);
 
                 if (error == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                     error = ReloadTransaction();
@@ -1188,7 +1178,7 @@ namespace AllaNia.Controllers
                     return null;
 
                 int ins = 0;
-                UInt16 dCurrency = (UInt16)currency;
+                UInt16 dCurrency = currency;
                 ST_PAYMENT_REQUEST[] stPaymentRequest = new ST_PAYMENT_REQUEST[1];
                 for (int i = 0; i < stPaymentRequest.Length; i++)
                 {
@@ -1218,16 +1208,12 @@ namespace AllaNia.Controllers
                 stPaymentRequest[0].rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
                 stPaymentRequest[0].rawDataLen = (UInt16)stPaymentRequest[0].rawData.Length;
 
-                uint nErrorCode;
-                nErrorCode = GetPayment(stPaymentRequest, 1);
-                return nErrorCode;
+                return GetPayment(stPaymentRequest, 1);
             }
             catch (Exception er)
             {
                 return (uint)er.HResult;
             }
-
-            return null;
         }
 
         /// <summary>
@@ -1248,7 +1234,7 @@ namespace AllaNia.Controllers
 
                 if (error != 0)
                 {
-                    HandleErrorCode((uint)error);
+                    HandleErrorCode(error);
                     return;
                 }
 
@@ -1269,13 +1255,13 @@ namespace AllaNia.Controllers
                     CurrentInterface, GetTransactionHandle(CurrentInterface),
                     (UInt16)(urunIndex - 1),//0 dan başlıyor
                     hTrx,
-                    (byte)0,
+                    0,
                     ref stTicket,
                     10000);
 
                 if (nErrorCode != 0)
                 {
-                    HandleErrorCode((uint)nErrorCode);
+                    HandleErrorCode(nErrorCode);
                     return;
                 }
 
@@ -1400,7 +1386,7 @@ namespace AllaNia.Controllers
                 // Reads the same tag before and after the write below, so each read result is
                 // reported separately.
                 short iReceivedDataLen1 = 0;
-                nErrorCode = GMPSmartDLL.FP3_GetTlvData(CurrentInterface, (int)0xDFED54, buffer1, (short)buffer1.Length, out iReceivedDataLen1);
+                nErrorCode = GMPSmartDLL.FP3_GetTlvData(CurrentInterface, 0xDFED54, buffer1, (short)buffer1.Length, out iReceivedDataLen1);
                 HandleErrorCode(nErrorCode);
 
                 //******************************************************ProcessStateData*********************************************
@@ -1424,7 +1410,7 @@ namespace AllaNia.Controllers
                 byte[] buffer3 = new byte[100];
 
                 short iReceivedDataLen3 = 0;
-                nErrorCode = GMPSmartDLL.FP3_GetTlvData(CurrentInterface, (int)0xDFED54, buffer3, (short)buffer3.Length, out iReceivedDataLen3);
+                nErrorCode = GMPSmartDLL.FP3_GetTlvData(CurrentInterface, 0xDFED54, buffer3, (short)buffer3.Length, out iReceivedDataLen3);
                 HandleErrorCode(nErrorCode);
 
 
@@ -1437,7 +1423,7 @@ namespace AllaNia.Controllers
 
                 ulong trx = 0;
                 //Start trx
-                nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref trx, isBackground, unqId, (ushort)unqId.Length, null, 0, null, 0, 10000);
+                nErrorCode = GMPSmartDLL.FP3_Start(CurrentInterface, ref trx, isBackground, unqId, unqId.Length, null, 0, null, 0, 10000);
                 if (nErrorCode == (uint)GMPResponseCodes.GMP_HANDLE_ALREADY_IN_USE)
                 {
                     System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show("Sistemde tamamlanmamış işlem var İptal Etmek İstermisiniz \n İptal Etmek için \"İptal\" seçiniz!", "Uyarı", System.Windows.Forms.MessageBoxButtons.OKCancel);
@@ -1460,8 +1446,7 @@ namespace AllaNia.Controllers
                 // zeroed, so the next sale starts clean.
                 if (!UzantiliMI)
                 {
-                    ulong trx_handle = trx;
-                    nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                    nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx, 10000);
                     Array.Clear(m_uniqueId, 0, m_uniqueId.Length);
                     UzantiliMI = false;
                 }
@@ -1601,10 +1586,6 @@ namespace AllaNia.Controllers
                     stPaymentRequest[0].payAmount = amount;
                     stPaymentRequest[0].payAmountCurrencyCode = sCurrency;
                     error = GetPayment(stPaymentRequest, 1);
-                    if (error == 0)
-                    {
-                        error = 0;
-                    }
                     break;
             }
             return error;
@@ -1626,13 +1607,12 @@ namespace AllaNia.Controllers
         /// </summary>
         public static string ConvertByteArrayToString(byte[] byteArray, int byteArrayLen)
         {
-            string MiktarString = "";
             try
             {
                 StringBuilder a = new StringBuilder();
                 for (int i = 0; i < byteArrayLen; i++)
                 { a.Append(byteArray[i].ToString("X2")); }
-                return MiktarString = a.ToString();
+                return a.ToString();
             }
             catch { return "0"; }
         }
@@ -1682,18 +1662,18 @@ namespace AllaNia.Controllers
                 ConvertAscToBcdArray(
                         faturaNo,
                         ref st_invoice_info.no, 
-                        (int)st_invoice_info.no.Length);
+                        st_invoice_info.no.Length);
                 st_invoice_info.tck_no = new byte[12];
                 ConvertAscToBcdArray(
                         tckNo,
                         ref st_invoice_info.tck_no,    /*TCK No              */
-                        (int)st_invoice_info.tck_no.Length);
+                        st_invoice_info.tck_no.Length);
 
                 st_invoice_info.vk_no = new byte[12];
                 ConvertAscToBcdArray(
                         vknNo,
                         ref st_invoice_info.vk_no,    /*VKN No              */
-                        (int)st_invoice_info.vk_no.Length);
+                        st_invoice_info.vk_no.Length);
 
                 st_invoice_info.date = new byte[3];
                 string sFatTarihi;
@@ -1705,7 +1685,7 @@ namespace AllaNia.Controllers
                 ConvertStringToHexArray(
                     sFatTarihi,
                     ref st_invoice_info.date,    /*050908              */
-                    (int)st_invoice_info.date.Length);
+                    st_invoice_info.date.Length);
                 Array.Reverse(st_invoice_info.date);
                 // A dispatch note sets bit 0 of the invoice flag.
                 if (irsaliye)
@@ -1719,7 +1699,7 @@ namespace AllaNia.Controllers
                     nErrorCode = GMPSmartDLL.FP3_Start(
                         CurrentInterface, ref trx_handle, isBackground,
                         m_uniqueId, m_uniqueId.Length,
-                        TsmSign, TsmSign == null ? (ushort)0 : (ushort)TsmSign.Length,
+                        TsmSign, TsmSign == null ? 0 : TsmSign.Length,
                         null, 0, 10000);
                     AddTrxHandlesM(CurrentInterface, trx_handle, isBackground);
                     if (nErrorCode != 0)
@@ -1754,7 +1734,7 @@ namespace AllaNia.Controllers
                 // NakitToplam + KrediToplam on whatever is already on the receipt.
                 if(veresiye)
                 {
-                    uint? sonuc = DigerOdeme(EPaymentTypes.PAYMENT_ACIK_HESAP, dt, System.Convert.ToInt32(basamak), out error);
+                    DigerOdeme(EPaymentTypes.PAYMENT_ACIK_HESAP, dt, basamak, out error);
                 }
                 else
                 {
@@ -1787,7 +1767,6 @@ namespace AllaNia.Controllers
 
             byte bBkmCount = 0, bAppCount = 0;
             ST_PAYMENT_APPLICATION_INFO[] stPaymentApplicationInfo = new ST_PAYMENT_APPLICATION_INFO[24];
-            uint getApplicationInfoResult = 0;
 
             switch ((FunctionFlags)Islem)
             {
@@ -1854,7 +1833,6 @@ namespace AllaNia.Controllers
                     uint batchNo=0, stanNo=0 ;
                     string termianlNo = "";
                
-                    UInt64 amount = 0;
                     UInt16 currency = 949;
 
 
@@ -1896,8 +1874,8 @@ namespace AllaNia.Controllers
                   // number.
                   stPaymentRequest.payAmount = 1;
                   stPaymentRequest.terminalId = Encoding.Default.GetBytes(termianlNo);
-                  stPaymentRequest.batchNo = Convert.ToUInt32(batchNo);
-                  stPaymentRequest.stanNo = Convert.ToUInt32(stanNo);
+                  stPaymentRequest.batchNo = batchNo;
+                  stPaymentRequest.stanNo = stanNo;
                   stPaymentRequest.rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
                   stPaymentRequest.rawDataLen = (UInt16)stPaymentRequest.rawData.Length;
 
@@ -1928,10 +1906,7 @@ namespace AllaNia.Controllers
             uint nErrorCode;
 
             UInt16 sCurrency = 949;
-            string sStokIsim = "";
             string sBarcode = "";
-            int iTutar = tutar;
-            uint iMiktar = _itemCount;
             byte iUnitValue = 0;
             byte iFractNumber = 0;
 
@@ -1941,9 +1916,9 @@ namespace AllaNia.Controllers
             stItem.type = 1;// Department Sale
             stItem.subType = 0;
             stItem.deptIndex = (byte)(deptIndex - 1);
-            stItem.amount = (uint)iTutar;
+            stItem.amount = (uint)tutar;
             stItem.currency = sCurrency;
-            stItem.count = iMiktar;
+            stItem.count = _itemCount;
             stItem.unitType = iUnitValue;
             stItem.pluPriceIndex = 0;
             stItem.countPrecition = iFractNumber;
@@ -1987,9 +1962,6 @@ namespace AllaNia.Controllers
             //Odeme Tıpı Ayarları Yapıyor
             HandleErrorCode(nErrorCode);
 
-            UInt16 cCurrency = 949;
-            uint tutarr = Toplamtutar;
-
             ST_PAYMENT_REQUEST[] stPaymentRequest = new ST_PAYMENT_REQUEST[1];
             for (int i = 0; i < stPaymentRequest.Length; i++)
             {
@@ -1999,8 +1971,8 @@ namespace AllaNia.Controllers
             //Nakit ise Bu şekilde 
             stPaymentRequest[0].typeOfPayment = (uint)EPaymentTypes.PAYMENT_CASH_TL;
             stPaymentRequest[0].subtypeOfPayment = 0;
-            stPaymentRequest[0].payAmount = tutarr;
-            stPaymentRequest[0].payAmountCurrencyCode = cCurrency;
+            stPaymentRequest[0].payAmount = Toplamtutar;
+            stPaymentRequest[0].payAmountCurrencyCode = sCurrency;
 
             GetPayment(stPaymentRequest, 1);
         }
@@ -2215,13 +2187,11 @@ namespace AllaNia.Controllers
                 {
                     int quantity = Convert.ToInt32(textAmount.Substring(0, textAmount.IndexOf('X')));
                     int indexOfX = textAmount.IndexOf('X');
-                    int unitAmount = Convert.ToInt32(textAmount.Substring(indexOfX + 1));
-                    amount = (unitAmount);
+                    amount = Convert.ToInt32(textAmount.Substring(indexOfX + 1));
                 }
                 else
                 {
-                    int unitAmount = Convert.ToInt32(textAmount);
-                    amount = unitAmount;
+                    amount = Convert.ToInt32(textAmount);
                 }
             }
             return amount;
@@ -2350,7 +2320,7 @@ namespace AllaNia.Controllers
                 uint cur_tag = 0;
                 ushort cur_len = 0;
 
-                string StrSubC = (string)listBatchCommand.Items[i].SubItems[2].Text;
+                string StrSubC = listBatchCommand.Items[i].SubItems[2].Text;
                 // The reversed parse puts the frame's header at the end, so the tag sits in the
                 // last 4 bytes and the length in the 2 before them, both back in their original
                 // hex order.
@@ -2401,7 +2371,7 @@ namespace AllaNia.Controllers
                 HLlen = 0;
             }
             
-            return retSendlen; ;
+            return retSendlen;
         }
 
         /// <summary>
@@ -2445,12 +2415,12 @@ namespace AllaNia.Controllers
                 if (sendBufferLen == 0)
                                           return nErrorCode;
 
-                var cur_len = (ushort)0;
+                ushort cur_len = 0;
 
-                var iStart = (ushort)0;
+                ushort iStart = 0;
                 ulong hTrx = 0;
 
-                uint cur_tag = (uint)0;
+                uint cur_tag = 0;
 
                 // Stops at the first failing block; the unattended tags set a not-implemented
                 // code, which also ends the loop.
@@ -2460,7 +2430,7 @@ namespace AllaNia.Controllers
                     iStart = (ushort)(iStart + GMPSmartDLL.gmpReadTLVlen_HL(ref cur_len, sendBuffer, iStart));
 
                     byte[] acc_val = new byte[cur_len];
-                    System.Buffer.BlockCopy(sendBuffer, (int)iStart, acc_val, 0, cur_len);
+                    System.Buffer.BlockCopy(sendBuffer, iStart, acc_val, 0, cur_len);
                     iStart = (ushort)(iStart + cur_len);
 
                     switch (cur_tag)
@@ -2476,7 +2446,7 @@ namespace AllaNia.Controllers
                                             ref ms_ret_stc,                     //Array of Command Return Codes
                                             ref stMultiple_array_size,              //Array size
                                             acc_val,    			//Data of Command
-                                            (ushort)cur_len,     	//Data Length
+                                            cur_len,     	//Data Length
                                             ref stTicket, //Use a dummy ticket
                                             100000);
 
