@@ -238,7 +238,7 @@ namespace AllaNia.Controllers
                     ClearTransactionUniqueId(CurrentInterface);
 
                     ST_INVIOCE_INFO st_invoice_info = new ST_INVIOCE_INFO();
-                    ulong trx_Handle = 0;
+                    ulong activeFlags = 0;
                     st_invoice_info.source = 0;
                     st_invoice_info.amount = 5;
                     st_invoice_info.currency = iCurrency;
@@ -294,7 +294,7 @@ namespace AllaNia.Controllers
                         nErrorCode = GMPSmartDLL.FP3_OptionFlags(
                             CurrentInterface,
                             GetTransactionHandle(CurrentInterface),
-                            ref trx_Handle,
+                            ref activeFlags,
                             7, 0, 10000);
                         if (nErrorCode != 0)
                             HandleErrorCode(nErrorCode);
@@ -373,7 +373,7 @@ namespace AllaNia.Controllers
         {
             uint nErrorCode;
             ST_TICKET stTicket = new ST_TICKET();
-            String Info1 = "";
+            String info = "";
 
             nErrorCode = Json_GMPSmartDLL.FP3_Payment(
                 CurrentInterface, GetTransactionHandle(CurrentInterface),
@@ -383,52 +383,52 @@ namespace AllaNia.Controllers
 
             // Default amount due is the receipt total plus the contribution amount; a cash-advance
             // or invoice amount replaces it below.
-            uint odenen = stTicket.TotalReceiptAmount + stTicket.KatkiPayiAmount;
+            uint totalAmount = stTicket.TotalReceiptAmount + stTicket.KatkiPayiAmount;
 
             switch (nErrorCode)
             {
                 case 0:
                     {
                         if (stPaymentRequest[0].numberOfinstallments != 0)
-                            Info1 += (string.Format("TAKSIT SAYISI : {0}", stPaymentRequest[0].numberOfinstallments));
+                            info += (string.Format("TAKSIT SAYISI : {0}", stPaymentRequest[0].numberOfinstallments));
 
                         // Precedence: a nonzero cash-advance amount wins, then a nonzero invoice
                         // amount, otherwise the plain receipt total is shown.
                         if (stTicket.KasaAvansAmount != 0) 
                         {
-                            Info1 += (string.Format("KASA AVANS TOTAL: {0}", formatAmountM(stTicket.KasaAvansAmount, ECurrency.CURRENCY_TL)));
-                            odenen = stTicket.KasaAvansAmount;
+                            info += (string.Format("KASA AVANS TOTAL: {0}", formatAmountM(stTicket.KasaAvansAmount, ECurrency.CURRENCY_TL)));
+                            totalAmount = stTicket.KasaAvansAmount;
                         }
                         else if (stTicket.invoiceAmount != 0)
                         {
-                            Info1 += (string.Format("INVOICE TOTAL : {0}", formatAmountM(stTicket.invoiceAmount, ECurrency.CURRENCY_TL)));
-                            odenen = stTicket.invoiceAmount;
+                            info += (string.Format("INVOICE TOTAL : {0}", formatAmountM(stTicket.invoiceAmount, ECurrency.CURRENCY_TL)));
+                            totalAmount = stTicket.invoiceAmount;
                         }
                         else
-                            Info1 += (string.Format("TOTAL : {0}", formatAmountM(stTicket.TotalReceiptAmount, ECurrency.CURRENCY_TL)));
+                            info += (string.Format("TOTAL : {0}", formatAmountM(stTicket.TotalReceiptAmount, ECurrency.CURRENCY_TL)));
 
                         // When there is no cash-back, the remainder is the cash-desk amount minus
                         // the first payment, or else due minus paid. For example, due 1500 and
                         // paid 1000 show "5.00 TL".
                         if (stTicket.CashBackAmount != 0)
-                            Info1 += (string.Format(Environment.NewLine + "CASHBACK : {0}", formatAmountM(stTicket.CashBackAmount, ECurrency.CURRENCY_TL)));
+                            info += (string.Format(Environment.NewLine + "CASHBACK : {0}", formatAmountM(stTicket.CashBackAmount, ECurrency.CURRENCY_TL)));
                         else
-                            Info1 += (string.Format(Environment.NewLine + "REMAIN : {0}", formatAmountM(stTicket.KasaPaymentAmount != 0 ? stTicket.KasaPaymentAmount - stTicket.stPayment[0].payAmount : odenen - stTicket.TotalReceiptPayment, ECurrency.CURRENCY_TL)));
+                            info += (string.Format(Environment.NewLine + "REMAIN : {0}", formatAmountM(stTicket.KasaPaymentAmount != 0 ? stTicket.KasaPaymentAmount - stTicket.stPayment[0].payAmount : totalAmount - stTicket.TotalReceiptPayment, ECurrency.CURRENCY_TL)));
 
                         // For card payments the last payment entry, index totalNumberOfPayments -
                         // 1, supplies bank name, approval code and PAN, so at least one payment
                         // must be in the ticket.
                         if (stPaymentRequest[0].typeOfPayment == (uint)EPaymentTypes.PAYMENT_CREDIT_CARD || stPaymentRequest[0].typeOfPayment == (uint)EPaymentTypes.PAYMENT_COMMERCIAL_CARD)
                         {
-                            Info1 += (string.Format(Environment.NewLine + "{0}", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.bankName));
-                            Info1 += (string.Format(Environment.NewLine + "ONAY KODU : {0}", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.authorizeCode));
-                            Info1 += (string.Format(Environment.NewLine + "{0}", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stCard.pan));
+                            info += (string.Format(Environment.NewLine + "{0}", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.bankName));
+                            info += (string.Format(Environment.NewLine + "ONAY KODU : {0}", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.authorizeCode));
+                            info += (string.Format(Environment.NewLine + "{0}", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stCard.pan));
                         }
 
 
                         // Partial payments skip this block and leave the receipt open for another
                         // payment call.
-                        if (stTicket.TotalReceiptPayment>=odenen)
+                        if (stTicket.TotalReceiptPayment>=totalAmount)
                         {
                             nErrorCode = GMPSmartDLL.FP3_PrintTotalsAndPayments(
                                 CurrentInterface, GetTransactionHandle(CurrentInterface), 10000);
@@ -498,8 +498,8 @@ namespace AllaNia.Controllers
                             {
                                 if (stPaymentRequest[0].typeOfPayment == (uint)EPaymentTypes.PAYMENT_CREDIT_CARD || stPaymentRequest[0].typeOfPayment == (uint)EPaymentTypes.PAYMENT_COMMERCIAL_CARD)
                                 {
-                                    Info1 += (string.Format(Environment.NewLine + "{0}({1})", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorMsg, stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorCode));
-                                    Info1 += (string.Format(Environment.NewLine + "{0}({1})", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorMsg, stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorCode));
+                                    info += (string.Format(Environment.NewLine + "{0}({1})", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorMsg, stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorCode));
+                                    info += (string.Format(Environment.NewLine + "{0}({1})", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorMsg, stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorCode));
                                 }
                             }
                         }
@@ -548,13 +548,13 @@ namespace AllaNia.Controllers
             uint nErrorCode;
 
             ST_TICKET stTicket = new ST_TICKET();
-            ulong hTrx = 0;
+            ulong activeFlags = 0;
 
             UpdateTrxHandlesM(CurrentInterface);
 
             nErrorCode = GMPSmartDLL.FP3_OptionFlags(
                 CurrentInterface, GetTransactionHandle(CurrentInterface),
-                ref hTrx,
+                ref activeFlags,
                 7, 0,
                 10000);
 
@@ -580,11 +580,11 @@ namespace AllaNia.Controllers
         /// </summary>
         private byte[] GetUniqueIdByInterfaceM(uint InterfaceHandle)
         {
-            byte[] m_uniqueId = new byte[24];
+            byte[] uniqueId = new byte[24];
             if (TransactionUniqueIdList.ContainsKey(InterfaceHandle))
-                Array.Copy(TransactionUniqueIdList[InterfaceHandle], m_uniqueId, 24);
+                Array.Copy(TransactionUniqueIdList[InterfaceHandle], uniqueId, 24);
 
-            return m_uniqueId;
+            return uniqueId;
         }
 
         /// <summary>
@@ -659,13 +659,13 @@ namespace AllaNia.Controllers
 
                     // Seven bytes of extra data; the length argument 7 passed with it must match
                     // the array length.
-                    byte[] m_Extra =
+                    byte[] userData =
                     new byte[]{0x54, 0x54, 0x54, 0x54, 0x54, 0x54, 0x54};
                     nErrorCode = GMPSmartDLL.FP3_Start(
                                                           CurrentInterface, ref hTrx, isBackground,
                         GetUniqueIdByInterface(CurrentInterface), 24,
                         TsmSign, TsmSign == null ? 0 : TsmSign.Length,
-                       m_Extra, 7, 10000);
+                       userData, 7, 10000);
 
                     AddTrxHandlesM(CurrentInterface, hTrx, isBackground);
 
@@ -686,10 +686,10 @@ namespace AllaNia.Controllers
 
                     if (nErrorCode == 0)
                     {
-                        ulong trx_handle = 0;
+                        ulong activeFlags = 0;
                         nErrorCode = GMPSmartDLL.FP3_OptionFlags(
                             CurrentInterface, GetTransactionHandle(CurrentInterface),
-                            ref trx_handle, 7, 0, 10000);
+                            ref activeFlags, 7, 0, 10000);
                     }
                 }
 
@@ -836,7 +836,7 @@ namespace AllaNia.Controllers
         public void KisimClick(ST_ITEM stItem)
         {
             ST_TICKET stTicket = new ST_TICKET();
-            ulong trx_Handle = 0;
+            ulong activeFlags = 0;
 
             uint nErrorCode;
 
@@ -854,7 +854,7 @@ namespace AllaNia.Controllers
 
                 if (nErrorCode == 0)
                     nErrorCode = GMPSmartDLL.FP3_OptionFlags(CurrentInterface, GetTransactionHandle(CurrentInterface),
-                    ref trx_Handle, 15, 0, 10000);
+                    ref activeFlags, 15, 0, 10000);
 
                 nErrorCode = Json_GMPSmartDLL.FP3_ItemSale(
                      CurrentInterface, GetTransactionHandle(CurrentInterface),
@@ -941,9 +941,9 @@ namespace AllaNia.Controllers
 
                     if (nErrorCode == 0)
                     {
-                        ulong trx_handle = 0;
+                        ulong activeFlags = 0;
                         nErrorCode = GMPSmartDLL.FP3_OptionFlags(CurrentInterface, GetTransactionHandle(CurrentInterface),
-                                        ref trx_handle, 7, 0, 10000);
+                                        ref activeFlags, 7, 0, 10000);
                     }
                 }
 
@@ -1008,11 +1008,11 @@ namespace AllaNia.Controllers
             uint nErrorCode;
 
             ST_TICKET stTicket = new ST_TICKET();
-            ulong hTrx = 0;
+            ulong activeFlags = 0;
 
       
             nErrorCode = GMPSmartDLL.FP3_OptionFlags(CurrentInterface, GetTransactionHandle(CurrentInterface),
-                                            ref hTrx, 7, 0, 10000);
+                                            ref activeFlags, 7, 0, 10000);
 
             while (true)
             {
@@ -1058,10 +1058,10 @@ namespace AllaNia.Controllers
         {
             uint nErrorCode;
             ST_TICKET stTicket = new ST_TICKET();
-            ulong hTrx = 0;
+            ulong activeFlags = 0;
 
             nErrorCode = GMPSmartDLL.FP3_OptionFlags(CurrentInterface, GetTransactionHandle(CurrentInterface),
-                                ref hTrx, 7, 0, 10000);
+                                ref activeFlags, 7, 0, 10000);
             if (nErrorCode != 0)
                 HandleErrorCode(nErrorCode);
 
@@ -1075,19 +1075,19 @@ namespace AllaNia.Controllers
                 100000);
             // Due is receipt total plus contribution, replaced by a nonzero cash-advance amount or
             // else a nonzero invoice amount.
-            uint kalan = stTicket.TotalReceiptAmount + stTicket.KatkiPayiAmount;
+            uint totalAmount = stTicket.TotalReceiptAmount + stTicket.KatkiPayiAmount;
 
             if (stTicket.KasaAvansAmount != 0)
-                kalan = stTicket.KasaAvansAmount;
+                totalAmount = stTicket.KasaAvansAmount;
             else if (stTicket.invoiceAmount != 0)
-                kalan = stTicket.invoiceAmount;
+                totalAmount = stTicket.invoiceAmount;
 
             switch (nErrorCode)
             {
                 case (uint)GMPResponseCodes.GMP_OK:
                     // For example, with total 1000 and a first payment of 600 the receipt stays
                     // open; a second payment of 400 brings paid to 1000 and finalizes it.
-                    if (stTicket.TotalReceiptPayment >= kalan)
+                    if (stTicket.TotalReceiptPayment >= totalAmount)
                     {
                         nErrorCode = GMPSmartDLL.FP3_PrintTotalsAndPayments(
                             CurrentInterface, GetTransactionHandle(CurrentInterface), 10000);
@@ -1158,13 +1158,13 @@ namespace AllaNia.Controllers
             try
             {
                 UInt16 currency = 949;
-                byte bAppCount = 0;
-                byte bBkmCount = 0;
+                byte numberOfTotalRecords = 0;
+                byte numberOfRecordsReceived = 0;
                 ST_PAYMENT_APPLICATION_INFO[] stPaymentApplicationInfo = new ST_PAYMENT_APPLICATION_INFO[24];
 
                 uint getApplicationInfoResult = Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(
-                    CurrentInterface, ref bAppCount,
-                    ref bBkmCount, ref stPaymentApplicationInfo,
+                    CurrentInterface, ref numberOfTotalRecords,
+                    ref numberOfRecordsReceived, ref stPaymentApplicationInfo,
                     24);
                 // A read error is reported before returning null; a zero BKM count returns null
                 // silently.
@@ -1174,7 +1174,7 @@ namespace AllaNia.Controllers
                     return null;
                 }
                 else
-                    if (bBkmCount == 0)
+                    if (numberOfRecordsReceived == 0)
                     return null;
 
                 int ins = 0;
@@ -1191,7 +1191,7 @@ namespace AllaNia.Controllers
                 stPaymentRequest[0].payAmount = amount;
                 stPaymentRequest[0].payAmountCurrencyCode = dCurrency;
 
-                if (bBkmCount > 0)
+                if (numberOfRecordsReceived > 0)
                     dCurrency = stPaymentApplicationInfo[0].u16BKMId;
                 else
                     dCurrency = 0;
@@ -1370,13 +1370,13 @@ namespace AllaNia.Controllers
                 // The received bytes are written as hex digits after a leading "0" and then parsed
                 // as a decimal number. Bytes 0x12,0x34 give "01234" and 1234; a byte with a digit
                 // A–F throws a FormatException, which reaches the caller.
-                string sIngencioKasaNo = "0";
+                string sIngenicoKasaNo = "0";
                 for (int i = 0; i < iReceivedDataLen; i++)
                 {
-                    sIngencioKasaNo += buffer[i].ToString("X2");
+                    sIngenicoKasaNo += buffer[i].ToString("X2");
                 }
 
-                int iIngenicoKasaNo = Convert.ToInt32(sIngencioKasaNo);
+                int iIngenicoKasaNo = Convert.ToInt32(sIngenicoKasaNo);
 
                 HandleErrorCode(nErrorCode);
 
@@ -1609,10 +1609,10 @@ namespace AllaNia.Controllers
         {
             try
             {
-                StringBuilder a = new StringBuilder();
+                StringBuilder hex = new StringBuilder();
                 for (int i = 0; i < byteArrayLen; i++)
-                { a.Append(byteArray[i].ToString("X2")); }
-                return a.ToString();
+                { hex.Append(byteArray[i].ToString("X2")); }
+                return hex.ToString();
             }
             catch { return "0"; }
         }
@@ -1647,7 +1647,7 @@ namespace AllaNia.Controllers
             try {
                 ST_TICKET stTicket = new ST_TICKET();
                 ST_INVIOCE_INFO st_invoice_info = new ST_INVIOCE_INFO();
-                ulong trx_Handle = 0;
+                ulong activeFlags = 0;
 
                 st_invoice_info.source = (byte)faturaTipi;
                 // For a collection the invoice amount is cash plus credit, e.g. 1500 + 2500 gives
@@ -1706,7 +1706,7 @@ namespace AllaNia.Controllers
                         HandleErrorCode(nErrorCode);
                     nErrorCode = GMPSmartDLL.FP3_OptionFlags(
                         CurrentInterface, GetTransactionHandle(CurrentInterface),
-                        ref trx_Handle,
+                        ref activeFlags,
                         0x07, 0, 10000);
                     if (nErrorCode != 0)
                         HandleErrorCode(nErrorCode);
@@ -1765,7 +1765,7 @@ namespace AllaNia.Controllers
 
             ST_PAYMENT_REQUEST stPaymentRequest = new ST_PAYMENT_REQUEST();
 
-            byte bBkmCount = 0, bAppCount = 0;
+            byte numberOfTotalRecords = 0, numberOfRecordsReceived = 0;
             ST_PAYMENT_APPLICATION_INFO[] stPaymentApplicationInfo = new ST_PAYMENT_APPLICATION_INFO[24];
 
             switch ((FunctionFlags)Islem)
@@ -1831,7 +1831,7 @@ namespace AllaNia.Controllers
                     break;
                 case FunctionFlags.GMP_EXT_DEVICE_FUNC_BANKA_IPTAL:
                     uint batchNo=0, stanNo=0 ;
-                    string termianlNo = "";
+                    string terminalNo = "";
                
                     UInt16 currency = 949;
 
@@ -1842,7 +1842,7 @@ namespace AllaNia.Controllers
 
                     // A read error is reported and ends the method; with no payment application a
                     // box is shown and the method returns.
-                    nErrorCode=Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, ref bBkmCount, ref bAppCount,
+                    nErrorCode=Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, ref numberOfTotalRecords, ref numberOfRecordsReceived,
                         ref stPaymentApplicationInfo, 24);
 
                      if (nErrorCode != 0)
@@ -1851,7 +1851,7 @@ namespace AllaNia.Controllers
                      return;
                  }
 
-                 if (bAppCount == 0)
+                 if (numberOfRecordsReceived == 0)
                  {
                      System.Windows.Forms.MessageBox.Show("ÖKC Üzerinde Ödeme Uygulanaması Bulunamadı", "HATA",
                          System.Windows.Forms.MessageBoxButtons.OK);
@@ -1860,11 +1860,11 @@ namespace AllaNia.Controllers
 
                  // The dialog supplies the chosen application and the batch, STAN and terminal
                  // numbers for the refund request.
-                 FrmBankaIptal frm = new FrmBankaIptal(bAppCount, stPaymentApplicationInfo);
+                 FrmBankaIptal frm = new FrmBankaIptal(numberOfRecordsReceived, stPaymentApplicationInfo);
                  frm.ShowDialog();
                  batchNo = frm.batchno;
                  stanNo = frm.stanno;
-                 termianlNo = frm.TerminalNo;
+                 terminalNo = frm.TerminalNo;
 
                  if (frm.pstPaymentApplicationInfoSelected.u16BKMId.Equals(null))
                      stPaymentRequest.bankBkmId = 0;
@@ -1873,7 +1873,7 @@ namespace AllaNia.Controllers
                   // The refund request is sent with payAmount 1 and the default-encoded terminal
                   // number.
                   stPaymentRequest.payAmount = 1;
-                  stPaymentRequest.terminalId = Encoding.Default.GetBytes(termianlNo);
+                  stPaymentRequest.terminalId = Encoding.Default.GetBytes(terminalNo);
                   stPaymentRequest.batchNo = batchNo;
                   stPaymentRequest.stanNo = stanNo;
                   stPaymentRequest.rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
@@ -1946,8 +1946,8 @@ namespace AllaNia.Controllers
                 {
                     ClearTransactionUniqueId(CurrentInterface);
                     ulong trx_handle = GetTransactionHandle(CurrentInterface);
-                    uint z_nErrorCode = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
-                    if (z_nErrorCode == 0)
+                    uint closeResult = GMPSmartDLL.FP3_Close(CurrentInterface, trx_handle, 10000);
+                    if (closeResult == 0)
                         continue;
                 }
                 break;
@@ -1984,11 +1984,11 @@ namespace AllaNia.Controllers
         /// </summary>
         private byte[] GetUniqueIdByInterface(uint InterfaceHandle)
         {
-            byte[] m_uniqueId = new byte[24];
+            byte[] uniqueId = new byte[24];
             if (TransactionUniqueIdList.ContainsKey(InterfaceHandle))
-                Array.Copy(TransactionUniqueIdList[InterfaceHandle], m_uniqueId, 24);
+                Array.Copy(TransactionUniqueIdList[InterfaceHandle], uniqueId, 24);
 
-            return m_uniqueId;
+            return uniqueId;
         }
 
         /// <summary>
@@ -2022,28 +2022,28 @@ namespace AllaNia.Controllers
         /// </summary>
         private void AddIntoCommandBatch(string commandName, int commandType, byte[] buffer, int bufferLen)
         {
-            byte[] buffer1 = new byte[bufferLen + 6];
-            byte[] temp = new byte[4];
-            int iLen1 = 0;
-            StringToByteArray(commandType.ToString("X2"), temp, ref iLen1);
-            Buffer.BlockCopy(temp, 0, buffer1, 0, 4);
+            byte[] command = new byte[bufferLen + 6];
+            byte[] commandTypeBytes = new byte[4];
+            int commandTypeLen = 0;
+            StringToByteArray(commandType.ToString("X2"), commandTypeBytes, ref commandTypeLen);
+            Buffer.BlockCopy(commandTypeBytes, 0, command, 0, 4);
 
-            byte[] temp1 = new byte[2];
-            int iLen2 = 0;
+            byte[] lengthBytes = new byte[2];
+            int lengthLen = 0;
             // The length is padded to an even number of hex digits, e.g. 300 gives "12C", then
             // "012C", stored as 0x2C,0x01. Lengths above 0xFFFF would not fit the two bytes.
-            string subc_len = bufferLen.ToString("X2");
-            if (subc_len.Length % 2 == 1)
-                subc_len = "0" + subc_len;
-            StringToByteArray(subc_len, temp1, ref iLen2);
-            Buffer.BlockCopy(temp1, 0, buffer1, 4, 2);
+            string lengthHex = bufferLen.ToString("X2");
+            if (lengthHex.Length % 2 == 1)
+                lengthHex = "0" + lengthHex;
+            StringToByteArray(lengthHex, lengthBytes, ref lengthLen);
+            Buffer.BlockCopy(lengthBytes, 0, command, 4, 2);
 
-            Buffer.BlockCopy(buffer, 0, buffer1, 6, bufferLen);
+            Buffer.BlockCopy(buffer, 0, command, 6, bufferLen);
 
-           System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem((listBatchCommand.Items.Count + 1).ToString());
-           item.SubItems.Add(commandName);
-           item.SubItems.Add(ByteArrayToString(buffer1, bufferLen + 6));
-           listBatchCommand.Items.Add(item);
+           System.Windows.Forms.ListViewItem listItem = new System.Windows.Forms.ListViewItem((listBatchCommand.Items.Count + 1).ToString());
+           listItem.SubItems.Add(commandName);
+           listItem.SubItems.Add(ByteArrayToString(command, bufferLen + 6));
+           listBatchCommand.Items.Add(listItem);
         }
 
         /// <summary>
@@ -2140,13 +2140,13 @@ namespace AllaNia.Controllers
             }
             else if (KrediToplam != 0)
             {
-                byte bAppCount = 0;
-                byte bBkmCount = 0;
+                byte numberOfTotalRecords = 0;
+                byte numberOfRecordsReceived = 0;
                 ST_PAYMENT_APPLICATION_INFO[] stPaymentApplicationInfo = new ST_PAYMENT_APPLICATION_INFO[24];
-                uint nErrorCode = Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, ref bAppCount, ref bBkmCount, ref stPaymentApplicationInfo, 24);
+                uint nErrorCode = Json_GMPSmartDLL.FP3_GetPaymentApplicationInfo(CurrentInterface, ref numberOfTotalRecords, ref numberOfRecordsReceived, ref stPaymentApplicationInfo, 24);
                 if (nErrorCode != 0)
                     HandleErrorCode(nErrorCode);
-                else if (bBkmCount != 0)
+                else if (numberOfRecordsReceived != 0)
                 {
                     ST_PAYMENT_REQUEST[] stPaymentRequest = new ST_PAYMENT_REQUEST[1];
                     stPaymentRequest[0] = new ST_PAYMENT_REQUEST();
@@ -2304,74 +2304,74 @@ namespace AllaNia.Controllers
         /// </summary>
         private int GetBatchCommand(byte[] sendBuffer)
         {
-            int iNumberOfCommands = listBatchCommand.Items.Count;
+            int commandCount = listBatchCommand.Items.Count;
 
-            uint send_tag = 0;
-            int retSendlen = 0;
-            byte[] acc = new byte[1024 * 16];
-            ushort HLlen = 0;
+            uint currentTag = 0;
+            int sendBufferLen = 0;
+            byte[] tlvData = new byte[1024 * 16];
+            ushort tlvDataLen = 0;
 
             int i = 0;
-            while (i < iNumberOfCommands)
+            while (i < commandCount)
             {
-                byte[] buffer = new byte[1024];
-                int Qlen = 0;
+                byte[] commandBytes = new byte[1024];
+                int commandLen = 0;
 
-                uint cur_tag = 0;
-                ushort cur_len = 0;
+                uint tag = 0;
+                ushort dataLen = 0;
 
-                string StrSubC = listBatchCommand.Items[i].SubItems[2].Text;
+                string commandText = listBatchCommand.Items[i].SubItems[2].Text;
                 // The reversed parse puts the frame's header at the end, so the tag sits in the
                 // last 4 bytes and the length in the 2 before them, both back in their original
                 // hex order.
-                StringToByteArray(StrSubC, buffer, ref Qlen);
-                if (Qlen == 0) { }
+                StringToByteArray(commandText, commandBytes, ref commandLen);
+                if (commandLen == 0) { }
                 else
                 {
-                    string asa = "";
-                    for (int a = Qlen - 4; a < Qlen; a++)
+                    string hex = "";
+                    for (int j = commandLen - 4; j < commandLen; j++)
                     {
-                        asa += buffer[a].ToString("X2");
+                        hex += commandBytes[j].ToString("X2");
                     }
-                    cur_tag = UInt32.Parse(asa, System.Globalization.NumberStyles.HexNumber);
+                    tag = UInt32.Parse(hex, System.Globalization.NumberStyles.HexNumber);
 
-                    asa = "";
-                    for (int a = Qlen - 6; a < Qlen - 4; a++)
+                    hex = "";
+                    for (int j = commandLen - 6; j < commandLen - 4; j++)
                     {
-                        asa += buffer[a].ToString("X2");
+                        hex += commandBytes[j].ToString("X2");
                     }
 
-                    cur_len = UInt16.Parse(asa, System.Globalization.NumberStyles.HexNumber);
+                    dataLen = UInt16.Parse(hex, System.Globalization.NumberStyles.HexNumber);
 
-                    if (send_tag == 0)
-                        send_tag = cur_tag;
+                    if (currentTag == 0)
+                        currentTag = tag;
 
                     // A tag change flushes the bytes gathered for the previous tag before a new
                     // block starts.
-                    if (send_tag != cur_tag)
+                    if (currentTag != tag)
                     {
-                        retSendlen += GMPSmartDLL.gmpSetTLV_HL(sendBuffer, retSendlen, send_tag, acc, HLlen);
-                        HLlen = 0;
-                        send_tag = cur_tag;
+                        sendBufferLen += GMPSmartDLL.gmpSetTLV_HL(sendBuffer, sendBufferLen, currentTag, tlvData, tlvDataLen);
+                        tlvDataLen = 0;
+                        currentTag = tag;
                     }
 
                     // The forward parse restores the frame's original order, so the payload is
                     // copied from offset 6.
-                    StringToByteArray_Rev(StrSubC, buffer, ref Qlen);
-                    Buffer.BlockCopy(buffer, 6, acc, HLlen, cur_len);
+                    StringToByteArray_Rev(commandText, commandBytes, ref commandLen);
+                    Buffer.BlockCopy(commandBytes, 6, tlvData, tlvDataLen, dataLen);
 
-                    HLlen += cur_len;
+                    tlvDataLen += dataLen;
                 }
                 i++;
             }
 
-            if (HLlen != 0)
+            if (tlvDataLen != 0)
             {
-                retSendlen += GMPSmartDLL.gmpSetTLV_HL(sendBuffer, retSendlen, send_tag, acc, HLlen);
-                HLlen = 0;
+                sendBufferLen += GMPSmartDLL.gmpSetTLV_HL(sendBuffer, sendBufferLen, currentTag, tlvData, tlvDataLen);
+                tlvDataLen = 0;
             }
             
-            return retSendlen;
+            return sendBufferLen;
         }
 
         /// <summary>
@@ -2405,9 +2405,9 @@ namespace AllaNia.Controllers
 
             byte[] sendBuffer = new byte[1024 * 16];
             UInt16 sendBufferLen = 0;
-            ST_MULTIPLE_RETURN_CODE[] ms_ret_stc = new ST_MULTIPLE_RETURN_CODE[1024];
+            ST_MULTIPLE_RETURN_CODE[] returnCodes = new ST_MULTIPLE_RETURN_CODE[1024];
 
-            UInt16 stMultiple_array_size = 512;
+            UInt16 numberOfReturnCodes = 512;
             ST_TICKET stTicket = new ST_TICKET();
 
                 sendBufferLen = (UInt16)GetBatchCommand(sendBuffer);
@@ -2415,25 +2415,25 @@ namespace AllaNia.Controllers
                 if (sendBufferLen == 0)
                                           return nErrorCode;
 
-                ushort cur_len = 0;
+                ushort commandDataLen = 0;
 
-                ushort iStart = 0;
+                ushort offset = 0;
                 ulong hTrx = 0;
 
-                uint cur_tag = 0;
+                uint tag = 0;
 
                 // Stops at the first failing block; the unattended tags set a not-implemented
                 // code, which also ends the loop.
-                while (iStart < sendBufferLen && nErrorCode == 0)
+                while (offset < sendBufferLen && nErrorCode == 0)
                 {
-                    iStart = (ushort)(iStart + GMPSmartDLL.gmpReadTLVtag(ref cur_tag, sendBuffer, iStart));
-                    iStart = (ushort)(iStart + GMPSmartDLL.gmpReadTLVlen_HL(ref cur_len, sendBuffer, iStart));
+                    offset = (ushort)(offset + GMPSmartDLL.gmpReadTLVtag(ref tag, sendBuffer, offset));
+                    offset = (ushort)(offset + GMPSmartDLL.gmpReadTLVlen_HL(ref commandDataLen, sendBuffer, offset));
 
-                    byte[] acc_val = new byte[cur_len];
-                    System.Buffer.BlockCopy(sendBuffer, iStart, acc_val, 0, cur_len);
-                    iStart = (ushort)(iStart + cur_len);
+                    byte[] commandData = new byte[commandDataLen];
+                    System.Buffer.BlockCopy(sendBuffer, offset, commandData, 0, commandDataLen);
+                    offset = (ushort)(offset + commandDataLen);
 
-                    switch (cur_tag)
+                    switch (tag)
                     {
                         case (uint)GMPResponseCodes.TAG_APP_SYS_SALE:
                         case (uint)GMPResponseCodes.TAG_APP_SYS_VAS:
@@ -2443,10 +2443,10 @@ namespace AllaNia.Controllers
                             nErrorCode = Json_GMPSmartDLL.FP3_MultipleCommand(
                                             CurrentInterface,
                                             ref hTrx,                                 //Transaction Handle
-                                            ref ms_ret_stc,                     //Array of Command Return Codes
-                                            ref stMultiple_array_size,              //Array size
-                                            acc_val,    			//Data of Command
-                                            cur_len,     	//Data Length
+                                            ref returnCodes,                     //Array of Command Return Codes
+                                            ref numberOfReturnCodes,              //Array size
+                                            commandData,    			//Data of Command
+                                            commandDataLen,     	//Data Length
                                             ref stTicket, //Use a dummy ticket
                                             100000);
 
@@ -2465,20 +2465,20 @@ namespace AllaNia.Controllers
                 {
                     // Rows whose sub-command index or code is 0 keep their hex text; the others
                     // get the message for their return code.
-                    stMultiple_array_size = (ushort)listBatchCommand.Items.Count;
-                    for (var i = 0; i < stMultiple_array_size; i++)
+                    numberOfReturnCodes = (ushort)listBatchCommand.Items.Count;
+                    for (var i = 0; i < numberOfReturnCodes; i++)
                     {
-                        byte[] MessageBytes = new byte[256];
-                        if (ms_ret_stc[i] != null)
+                        byte[] errorText = new byte[256];
+                        if (returnCodes[i] != null)
                         {
-                            if (ms_ret_stc[i].indexOfSubCommand == 0)
+                            if (returnCodes[i].indexOfSubCommand == 0)
                                 continue;
 
-                            if (ms_ret_stc[i].subCommand == 0)
+                            if (returnCodes[i].subCommand == 0)
                                 continue;
-                            GMPSmartDLL.GetErrorMessage(ms_ret_stc[i].retcode, MessageBytes);
+                            GMPSmartDLL.GetErrorMessage(returnCodes[i].retcode, errorText);
                         }
-                        listBatchCommand.Items[i].SubItems[2].Text = GMP_Tools.SetEncoding(MessageBytes);
+                        listBatchCommand.Items[i].SubItems[2].Text = GMP_Tools.SetEncoding(errorText);
 
                     }
                     // The batch closed its receipt, so its ID is zeroed as after a direct sale and
